@@ -1,0 +1,233 @@
+using System;
+using System.Activities;
+using System.Collections.Generic;
+using System.Workflow.Activities;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Design;
+using System.Workflow.ComponentModel.Compiler;
+using System.Workflow.Runtime;
+using System.Workflow.ComponentModel.Serialization;
+using System.Drawing.Design;
+using System.ComponentModel.Design;
+using System.Web;
+using MarkLogicConnector;
+
+namespace MarkLogicActivityLibrary
+{
+    // Helper functions.
+
+    internal sealed class ConnectorUtilities
+    {
+        public static bool ConfigureConnector(string webUrl, string user, string password, string host, string port, string database, string logDirectory,
+            out MLSP sp, out MLConnector mlc)
+        {
+            sp = new MLSP(webUrl);
+            if (null == sp)
+            {
+                throw new Exception("Unable to configure connector with site URL " + webUrl);
+            }
+
+            mlc = MLConnector.Instance;
+            if (null == mlc)
+            {
+                throw new Exception("Unable to get connector instance");
+            }
+
+            if (!sp.IsValidSite())
+            {
+                return false;
+            }
+
+            bool noExplicitValues = string.IsNullOrEmpty(user) &&
+                                string.IsNullOrEmpty(password) &&
+                                string.IsNullOrEmpty(host) &&
+                                string.IsNullOrEmpty(port);
+
+            if (!noExplicitValues)
+            {
+                if ((logDirectory != null) && logDirectory.CompareTo("") != 0)
+                {
+                    MLLog.LogDir = logDirectory;
+                    MLLog.PriorityThreshold = MLLog.Priority.LOG_DEBUG;
+                }
+                try
+                {
+                    Int32 newPort = 0;
+                    Int32.TryParse(port, out newPort);
+                    mlc.Port = newPort;
+                }
+                catch (Exception e)
+                {
+                    // Bad port number
+                    MLLog.Error("Connection string port number: " + e.Message);
+                    return false;
+                }
+
+                // Even if there is an implied mlconnect file, but someone has specified
+                // explicit connector values, use the explicits.
+
+                mlc.User = user;
+                mlc.Password = password;
+                mlc.Host = host;
+                mlc.ContentBase = database;
+            }
+            else if (sp.Feature != null)
+            {
+                // No explicit connector info in the activity, but a feature has been installed.
+
+                try
+                {
+                    Int32 newPort = 0;
+                    Int32.TryParse(sp.GetPropValue("connPort"), out newPort);
+                    mlc.Port = newPort;
+                }
+                catch (Exception e)
+                {
+                    // Bad port number
+                    MLLog.Error("Connection string port number: " + e.Message);
+                    return false;
+                }
+                mlc.User = sp.GetPropValue("connUser");
+                mlc.Password = sp.GetPropValue("connPassword");
+                mlc.Host = sp.GetPropValue("connHost");
+                mlc.ContentBase = sp.GetPropValue("connContentBase");
+
+            } 
+            else 
+            {
+                // No installed mlconnect file and no explicit connector values
+                MLLog.Error("No explicit connection string and no installed feature");
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool CopyDocument(
+            MLConnector mlc,
+            MLSP sp,
+            String webUrl,
+            String docUrl,
+            out MLConnector.Code code,
+            out string message,
+            out string[] list,
+            out Dictionary<string, string> nvpList)
+        {
+            // Initialized return values
+            code = MLConnector.Code.UNKNOWN;
+            message = null;
+            list = null;
+            nvpList = null;
+
+            // E.g., http://localhost/path/test-1.xhtml
+            string uri = webUrl + "/" + docUrl;
+            string query = 
+                "<mlsp:mode>"+((int) MLConnector.Command.COPY)+"</mlsp:mode>";
+
+            string metadata = sp.GetMetadataUnvalidated(docUrl, query, false);
+
+            if (mlc.MarkLogicRequest(MLConnector.Command.GET_STATUS, uri, metadata, out code, 
+                            out message, out list, out nvpList) &&
+                code < MLConnector.Code.MULTIPLE_CHOICES)
+            {
+                switch (code)
+                {
+                    case MLConnector.Code.OK:
+                        {
+                            break;
+                        }
+                    case MLConnector.Code.CREATED:
+                        {
+                            // Create and upload new document
+
+                            int elapsedMsec;
+                            double transferRate;
+
+                            // Get document
+                            byte[] content = sp.GetBytesUnvalidated(docUrl);
+
+                            // Value for type
+                            string typeValue = list[0];
+
+                            // Reset type value appropriately for utf8
+                            if (typeValue.CompareTo("binary") != 0)
+                            {
+                                bool isUTF8;
+                                if (!mlc.isUtf8(content, out isUTF8))
+                                {
+                                    typeValue = "binary";
+                                }
+                            }
+
+                            // Upload
+                            if (mlc.DocUploadTimed(uri, content, typeValue, out elapsedMsec, out transferRate))
+                            {
+                                // Set defaults on mlsp library
+                                if (!mlc.MarkLogicRequest(MLConnector.Command.SET_DEFAULTS, uri, metadata, 
+                                            out code, out message, out list, out nvpList) ||
+                                    code >= MLConnector.Code.MULTIPLE_CHOICES)
+                                {
+                                    return false;
+                                }
+                                break;
+                            }
+                            else
+                            {
+                                // Document not uploaded.
+
+                                code = MLConnector.Code.SERVER_ERROR;
+                                message = mlc.LastErrorMsg;
+
+                                return false;
+                            }
+                        }
+                    case MLConnector.Code.ACCEPTED:
+                        {
+                            // Set default on existing document
+
+                            // Set defaults on mlsp library
+                            if (!mlc.MarkLogicRequest(MLConnector.Command.SET_DEFAULTS, uri, metadata, out code, out message, out list, out nvpList) ||
+                                code >= MLConnector.Code.MULTIPLE_CHOICES)
+                            {
+                                return false;
+                            }
+                            break;
+                        }
+                    default:
+                        {
+                            // Those remaining are not necessarily errors.
+                            break;
+                        }
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool DeleteDocument(
+            MLConnector mlc,
+            MLSP sp,
+            String webUrl,
+            String docUrl,
+            out MLConnector.Code code,
+            out string message,
+            out string[] list,
+            out Dictionary<string, string> nvpList)
+        {
+            string uri = webUrl + "/" + docUrl;
+            if (mlc.MarkLogicRequest(MLConnector.Command.DELETE, uri, 
+                        sp.GetMetadata(docUrl,""), out code, out message,
+                        out list, out nvpList) &&
+                code < MLConnector.Code.MULTIPLE_CHOICES)
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuadeLio
+{
+    public interface AdhocQuery : Request
+    {
+        string Query { get; set; }
+    }
+}

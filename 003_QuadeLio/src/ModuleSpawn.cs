@@ -1,0 +1,11 @@
+namespace QuadeLio
+{
+    public interface ModuleSpawn : Request
+    {
+        /// <summary>
+        /// Returns the URI of the module to invoke.
+        /// </summary>
+        /// <returns> String containing the module URI </returns>
+        string ModuleUri { get; set; } 
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuadeLio.Types
+{
+    public interface XSBase64Binary : XdmAtomic
+    {
+        byte[] AsBinaryData();
+    }
+}

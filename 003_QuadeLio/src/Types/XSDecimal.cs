@@ -1,0 +1,7 @@
+namespace QuadeLio.Types
+{
+    public interface XSDecimal : XdmAtomic
+    {
+        decimal AsDecimal();
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuadeLio.Types
+{
+    public interface XSDouble : XdmAtomic
+    {
+        double AsDouble();
+
+        decimal AsDecimal();
+    }
+}

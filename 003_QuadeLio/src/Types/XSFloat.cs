@@ -1,0 +1,8 @@
+namespace QuadeLio.Types
+{
+    public interface XSFloat : XdmAtomic
+    {
+        float AsFloat();
+        decimal AsDecimal();
+    }
+}

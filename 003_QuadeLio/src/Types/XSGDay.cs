@@ -1,0 +1,9 @@
+using System;
+
+namespace QuadeLio.Types
+{
+    public interface XSGDay : XdmAtomic
+    {
+        DateTime AsGregorianDateTime();
+    }
+}

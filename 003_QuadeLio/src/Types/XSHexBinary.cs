@@ -1,0 +1,7 @@
+namespace QuadeLio.Types
+{
+    public interface XSHexBinary : XdmAtomic
+    {
+        byte[] AsBinaryData();
+    }
+}

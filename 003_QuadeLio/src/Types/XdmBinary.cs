@@ -1,0 +1,7 @@
+namespace QuadeLio.Types
+{
+    public interface XdmBinary : XdmNode
+    {
+        byte[] AsBinaryData();
+    }
+}

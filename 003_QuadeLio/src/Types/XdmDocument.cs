@@ -1,0 +1,9 @@
+namespace QuadeLio.Types
+{
+    using System.Xml;
+
+    public interface XdmDocument : XdmNode
+    {
+        XmlDocument AsXmlDocument();
+    }
+}

@@ -1,0 +1,11 @@
+namespace QuadeLio.Types
+{
+    using System.Xml;
+
+    public interface XdmElement : XdmNode
+    {
+        XmlElement AsXmlElement();
+
+        XmlDocument AsXmlDocument();
+    }
+}
