@@ -1,9 +1,11 @@
 namespace QuadeLio
 {
+    /// <summary> A Request for invoking an XQuery/XSLT application module </summary>
     public interface ModuleInvoke : Request
     {
         /// <summary>
-        /// Returns the URI of the module to invoke.
+        /// Gets or sets a module URI - a URI to an xquery module.
+        /// If it is a relative URI it will be evaluated relative to the base address.
         /// </summary>
         /// <returns> String containing the module URI </returns>
         string ModuleUri { get; set; }

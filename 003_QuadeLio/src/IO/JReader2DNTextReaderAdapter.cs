@@ -19,7 +19,8 @@ namespace QuadeLio.IO
 
         public override int Read(char[] charr, int i1, int i2)
         {
-            return jreader.read(charr, i1, i2);
+            int res = jreader.read(charr, i1, i2);
+            return (res == -1) ? 0 : res;
         }
     }
 }

@@ -4,6 +4,7 @@ using com.lordarex.xcc ;
 using com.lordarex.xcc.exceptions;
 using com.lordarex.xcc.impl.handlers;
 using QuadeLio.Exceptions;
+using QuadeLio.Types;
 
 namespace QuadeLio.Impl
 {

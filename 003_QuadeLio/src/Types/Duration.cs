@@ -27,6 +27,11 @@ namespace QuadeLio.Types
             duration = new JDuration();
         }
 
+        internal Duration(JDuration duration)
+        {
+            this.duration = duration;
+        }
+
         public Duration(System.String duration)
         {
             try
@@ -111,7 +116,7 @@ namespace QuadeLio.Types
 
         public override bool Equals(object otherObj)
         {
-            return duration.equals(otherObj);
+            return otherObj is Duration && duration.equals(((Duration) otherObj).duration);
         }
 
         public override int GetHashCode()

@@ -5,7 +5,7 @@ namespace QuadeLio.Types {
     public abstract class ValueType {
         private readonly com.lordarex.xcc.types.ValueType type;
 
-        public static readonly ValueType SEQUENCE = new SequenceType(com.lordarex.xcc.types.ValueType.SEQUENCE);
+        public static readonly ValueType SEQUENCE = new ValueTypeImpl(com.lordarex.xcc.types.ValueType.SEQUENCE);
         public static readonly NodeType NODE = new NodeType(com.lordarex.xcc.types.ValueType.NODE);
         public static readonly NodeType ELEMENT = new NodeType(com.lordarex.xcc.types.ValueType.ELEMENT);
         public static readonly NodeType TEXT = new NodeType(com.lordarex.xcc.types.ValueType.TEXT);

@@ -55,7 +55,7 @@ namespace QuadeLio.Types
 
 		public XdmDuration AsDuration()
 		{
-			return new XdmDurationImpl(duration.asDuration());
+			return new Duration(duration.asDuration());
 		}
 	}
 

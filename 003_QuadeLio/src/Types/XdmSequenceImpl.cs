@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using QuadeLio.Enums;
 using Cnc = com.lordarex.xcc;
 using Exceptions = QuadeLio.Exceptions;
 

@@ -1,0 +1,6 @@
+namespace QuadeLio.Types
+{
+    public interface XDTUntypedAtomic : XdmAtomic
+    {
+    }
+}
