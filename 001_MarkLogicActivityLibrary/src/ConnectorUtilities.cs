@@ -1,12 +1,8 @@
 using System;
-using System.Activities;
 using System.Collections.Generic;
-using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.Runtime;
-using System.Workflow.ComponentModel.Serialization;
 using System.Drawing.Design;
 using System.ComponentModel.Design;
 using System.Web;
@@ -114,7 +110,7 @@ namespace MarkLogicActivityLibrary
             out Dictionary<string, string> nvpList)
         {
             // Initialized return values
-            code = MLConnector.Code.UNKNOWN;
+            code = MLConnector.Code.UNKNOWN_CODE;
             message = null;
             list = null;
             nvpList = null;
@@ -122,13 +118,13 @@ namespace MarkLogicActivityLibrary
             // E.g., http://localhost/path/test-1.xhtml
             string uri = webUrl + "/" + docUrl;
             string query = 
-                "<mlsp:mode>"+((int) MLConnector.Command.COPY)+"</mlsp:mode>";
+                "<mlsp:mode>"+((int) MLConnector.Mode.COPY)+"</mlsp:mode>";
 
             string metadata = sp.GetMetadataUnvalidated(docUrl, query, false);
 
-            if (mlc.MarkLogicRequest(MLConnector.Command.GET_STATUS, uri, metadata, out code, 
+            if (mlc.MarkLogicRequest(MLConnector.Command.STATUS, uri, metadata, out code, 
                             out message, out list, out nvpList) &&
-                code < MLConnector.Code.MULTIPLE_CHOICES)
+                (int)code < 300)
             {
                 switch (code)
                 {
@@ -136,7 +132,7 @@ namespace MarkLogicActivityLibrary
                         {
                             break;
                         }
-                    case MLConnector.Code.CREATED:
+                    case MLConnector.Code.SEND_CONTENT:
                         {
                             // Create and upload new document
 
@@ -163,9 +159,9 @@ namespace MarkLogicActivityLibrary
                             if (mlc.DocUploadTimed(uri, content, typeValue, out elapsedMsec, out transferRate))
                             {
                                 // Set defaults on mlsp library
-                                if (!mlc.MarkLogicRequest(MLConnector.Command.SET_DEFAULTS, uri, metadata, 
+                                if (!mlc.MarkLogicRequest(MLConnector.Command.PUT_METADATA, uri, metadata, 
                                             out code, out message, out list, out nvpList) ||
-                                    code >= MLConnector.Code.MULTIPLE_CHOICES)
+                                    (int)code >= 300)
                                 {
                                     return false;
                                 }
@@ -181,13 +177,13 @@ namespace MarkLogicActivityLibrary
                                 return false;
                             }
                         }
-                    case MLConnector.Code.ACCEPTED:
+                    case MLConnector.Code.SEND_METADATA:
                         {
                             // Set default on existing document
 
                             // Set defaults on mlsp library
-                            if (!mlc.MarkLogicRequest(MLConnector.Command.SET_DEFAULTS, uri, metadata, out code, out message, out list, out nvpList) ||
-                                code >= MLConnector.Code.MULTIPLE_CHOICES)
+                            if (!mlc.MarkLogicRequest(MLConnector.Command.PUT_METADATA, uri, metadata, out code, out message, out list, out nvpList) ||
+                                (int)code >= 300)
                             {
                                 return false;
                             }
@@ -219,10 +215,10 @@ namespace MarkLogicActivityLibrary
             out Dictionary<string, string> nvpList)
         {
             string uri = webUrl + "/" + docUrl;
-            if (mlc.MarkLogicRequest(MLConnector.Command.DELETE, uri, 
+            if (mlc.MarkLogicRequest(MLConnector.Command.DELETE_DOC, uri, 
                         sp.GetMetadata(docUrl,""), out code, out message,
                         out list, out nvpList) &&
-                code < MLConnector.Code.MULTIPLE_CHOICES)
+                (int)code < 300)
             {
                 return true;
             }

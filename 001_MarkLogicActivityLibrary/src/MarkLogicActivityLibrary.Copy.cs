@@ -1,11 +1,7 @@
 using System;
-using System.Activities;
-using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.Runtime;
-using System.Workflow.ComponentModel.Serialization;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;

@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel.Design;
-using System.Workflow.Runtime;
-using Microsoft.SharePoint.Workflow;
 using MarkLogicConnector;
+using Activity = System.Workflow.ComponentModel.Activity;
 
 namespace MarkLogicActivityLibrary {
     [ToolboxItem(typeof(MarkLogicCopyToolboxItem))]

@@ -6,11 +6,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel.Design;
-using System.Workflow.Runtime;
-using Microsoft.SharePoint.Workflow;
 using MarkLogicConnector;
+using Activity = System.Workflow.ComponentModel.Activity;
 
 namespace MarkLogicActivityLibrary {
     [ActivityValidator(typeof(MarkLogicDeleteValidator))]
@@ -205,27 +203,6 @@ namespace MarkLogicActivityLibrary {
   [DebuggerNonUserCode]
   private void InitializeComponent() {
     this.Name = "MarkLogicDelete1";
-  }
- }
-
- [Serializable]
- internal class MarkLogicDeleteToolboxItem : ActivityToolboxItem {
-  public MarkLogicDeleteToolboxItem()
-   : base() 
-  { InitializeComponent(); } 
-
-  public MarkLogicDeleteToolboxItem(Type type)
-   : base(type) 
-  { InitializeComponent(); } 
-
-  private MarkLogicDeleteToolboxItem(System.Runtime.Serialization.SerializationInfo info, 
-                                     System.Runtime.Serialization.StreamingContext context)
-   : base() 
-  { Deserialize(info, context); InitializeComponent(); } 
-
-  protected void InitializeComponent() {
-   this.DisplayName = "MarkLogicDelete";
-   this.Description = "MarkLogic Delete Activity";
   }
  }
 

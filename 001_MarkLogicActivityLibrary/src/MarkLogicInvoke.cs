@@ -8,10 +8,8 @@ using System.Drawing.Drawing2D;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Design;
-using System.Workflow.ComponentModel.Serialization;
-using System.Workflow.Runtime;
-using Microsoft.SharePoint.Workflow;
 using MarkLogicConnector;
+using Activity = System.Workflow.ComponentModel.Activity;
 
 namespace MarkLogicActivityLibrary
 {

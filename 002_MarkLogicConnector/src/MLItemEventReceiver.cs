@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using System.Security.Permissions;
 using System.Web;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Workflow;
-using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.WebControls;
-using Microsoft.SharePoint.WebPartPages;
 using System.Globalization;
 
 namespace MarkLogicConnector
@@ -40,7 +34,7 @@ namespace MarkLogicConnector
             }
             else
             {
-                MLLog.PriorityThreshold = MLLog.Priority.Notice;
+                MLLog.PriorityThreshold = MLLog.Priority.LOG_NOTICE;
             }
             sp.Dispose();
             return true;
