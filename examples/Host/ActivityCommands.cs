@@ -10,16 +10,13 @@ namespace Host
 {
     public static class ActivityCommands
     {
-        const string Usage = "usage: copy|delete WEBURL ITEMURL [OPTIONS] | invoke WEBURL MODULE BINDINGS [OPTIONS]\n"
-            + "OPTIONS: --host H --port P --user U --password W --database D --log DIR";
-
         // copy|delete WEBURL ITEMURL [OPTIONS], invoke WEBURL MODULE BINDINGS [OPTIONS]
         public static int Run(string[] args)
         {
             Activity activity = Build(args);
             if (activity == null)
             {
-                Console.Error.WriteLine(Usage);
+                Console.Error.WriteLine(Program.Usage);
                 return 2;
             }
             new CompositeActivity().Activities.Add(activity);

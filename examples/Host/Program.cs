@@ -9,6 +9,10 @@ namespace Host
 {
     public static class Program
     {
+        internal const string Usage = "usage: activate WEBURL | set WEBURL NAME VALUE | event NAME WEBURL BEFOREURL AFTERURL\n"
+            + "     | copy|delete WEBURL ITEMURL [OPTIONS] | invoke WEBURL MODULE BINDINGS [OPTIONS]\n"
+            + "OPTIONS: --host H --port P --user U --password W --database D --log DIR";
+
         public static int Main(string[] args)
         {
             try
@@ -20,13 +24,13 @@ namespace Host
                     case "event" when args.Length == 5: return Event(args[1], args[2], args[3], args[4]);
                     case "copy": case "delete": case "invoke": return ActivityCommands.Run(args);
                     default:
-                        Console.Error.WriteLine("usage: activate WEBURL | set WEBURL NAME VALUE | event NAME WEBURL BEFOREURL AFTERURL");
+                        Console.Error.WriteLine(Usage);
                         return 2;
                 }
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine(e.Message);
+                Console.Error.WriteLine(e is TargetInvocationException ? e.InnerException.Message : e.Message);
                 return 1;
             }
         }
@@ -61,7 +65,7 @@ namespace Host
         static int Event(string name, string webUrl, string beforeUrl, string afterUrl)
         {
             MethodInfo handler = typeof(MLItemEventReceiver).GetMethod(name, new Type[] { typeof(SPItemEventProperties) });
-            if (handler == null || !name.StartsWith("Item"))
+            if (handler == null)
             {
                 Console.Error.WriteLine("unknown item event " + name);
                 return 2;

@@ -72,9 +72,9 @@ namespace Microsoft.SharePoint
             Value = value;
         }
 
-        public string Name { get; set; }
+        public string Name { get; private set; }
 
-        public string Value { get; set; }
+        public string Value { get; private set; }
     }
 
     public class SPFeaturePropertyCollection : IEnumerable

@@ -29,17 +29,18 @@ namespace Microsoft.SharePoint
         }
     }
 
-    public class SPFolder
+    // What a folder and a file share: the web they are in and their URL relative to it.
+    public abstract class SPWebItem
     {
-        private readonly SPWeb web;
+        internal readonly SPWeb web;
 
-        internal SPFolder(SPWeb web, string url)
+        internal SPWebItem(SPWeb web, string url)
         {
             this.web = web;
             Url = url;
         }
 
-        /// <summary>Relative to the web; "" for the web's own folder.</summary>
+        /// <summary>Relative to the web, e.g. "Shared Documents/a.xml"; "" for the web's own folder.</summary>
         public string Url { get; private set; }
 
         public string Name
@@ -51,31 +52,32 @@ namespace Microsoft.SharePoint
         {
             get { return new SPFolder(web, Url.Substring(0, Math.Max(Url.LastIndexOf('/'), 0))); }
         }
+    }
+
+    public class SPFolder : SPWebItem
+    {
+        internal SPFolder(SPWeb web, string url) : base(web, url)
+        {
+        }
 
         public IEnumerable SubFolders
         {
-            get
-            {
-                List<SPFolder> folders = new List<SPFolder>();
-                string[] dirs = Directory.GetDirectories(web.PathOf(Url));
-                Array.Sort(dirs, StringComparer.Ordinal);
-                foreach (string d in dirs)
-                    folders.Add(new SPFolder(web, Url + "/" + Path.GetFileName(d)));
-                return folders;
-            }
+            get { return Children(Directory.GetDirectories(web.PathOf(Url)), url => new SPFolder(web, url)); }
         }
 
         public IEnumerable Files
         {
-            get
-            {
-                List<SPFile> files = new List<SPFile>();
-                string[] names = Directory.GetFiles(web.PathOf(Url));
-                Array.Sort(names, StringComparer.Ordinal);
-                foreach (string f in names)
-                    files.Add(new SPFile(web, Url + "/" + Path.GetFileName(f)));
-                return files;
-            }
+            get { return Children(Directory.GetFiles(web.PathOf(Url)), url => new SPFile(web, url)); }
+        }
+
+        // The items at these paths, in the order of their names.
+        private List<T> Children<T>(string[] paths, Func<string, T> item)
+        {
+            Array.Sort(paths, StringComparer.Ordinal);
+            List<T> items = new List<T>();
+            foreach (string p in paths)
+                items.Add(item(Url + "/" + Path.GetFileName(p)));
+            return items;
         }
 
         public override string ToString()
@@ -89,32 +91,15 @@ namespace Microsoft.SharePoint
         Published = 1
     }
 
-    public class SPFile
+    public class SPFile : SPWebItem
     {
-        private readonly SPWeb web;
-
-        internal SPFile(SPWeb web, string url)
+        internal SPFile(SPWeb web, string url) : base(web, url)
         {
-            this.web = web;
-            Url = url;
-        }
-
-        /// <summary>Relative to the web, e.g. "Shared Documents/a.xml".</summary>
-        public string Url { get; private set; }
-
-        public string Name
-        {
-            get { return Url.Substring(Url.LastIndexOf('/') + 1); }
         }
 
         public string Title
         {
             get { return Path.GetFileNameWithoutExtension(Name); }
-        }
-
-        public SPFolder ParentFolder
-        {
-            get { return new SPFolder(web, Url.Substring(0, Math.Max(Url.LastIndexOf('/'), 0))); }
         }
 
         public long Length

@@ -12,36 +12,22 @@ namespace System.Workflow.ComponentModel
         Closed
     }
 
+    // A property's key in an activity's storage.
     public sealed class DependencyProperty
     {
-        private DependencyProperty(string name, Type propertyType, Type ownerType)
-        {
-            Name = name;
-            PropertyType = propertyType;
-            OwnerType = ownerType;
-        }
-
-        public string Name { get; private set; }
-        public Type PropertyType { get; private set; }
-        public Type OwnerType { get; private set; }
-
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType)
         {
-            return new DependencyProperty(name, propertyType, ownerType);
+            return new DependencyProperty();
         }
     }
 
-    // A binding of a property to a member (Path) of another activity (Name) of the workflow.
+    // A binding of a property to a member (path) of another activity (name) of the workflow; the
+    // validators only ask whether a property has one.
     public sealed class ActivityBind
     {
         public ActivityBind(string name, string path)
         {
-            Name = name;
-            Path = path;
         }
-
-        public string Name { get; private set; }
-        public string Path { get; private set; }
     }
 
     public class Activity
@@ -56,11 +42,7 @@ namespace System.Workflow.ComponentModel
         public object GetValue(DependencyProperty dependencyProperty)
         {
             object value;
-            if (values.TryGetValue(dependencyProperty, out value))
-            {
-                return value;
-            }
-            return dependencyProperty.PropertyType.IsValueType ? Activator.CreateInstance(dependencyProperty.PropertyType) : null;
+            return values.TryGetValue(dependencyProperty, out value) ? value : null;
         }
 
         public void SetValue(DependencyProperty dependencyProperty, object value)
@@ -74,6 +56,7 @@ namespace System.Workflow.ComponentModel
             return bindings.TryGetValue(dependencyProperty, out bind) ? bind : null;
         }
 
+        // What a workflow designer does when it binds a property (the validators accept a bound property).
         public void SetBinding(DependencyProperty dependencyProperty, ActivityBind bind)
         {
             bindings[dependencyProperty] = bind;

@@ -16,10 +16,7 @@ namespace System.Workflow.ComponentModel.Compiler
     {
         public ValidationOptionAttribute(ValidationOption validationOption)
         {
-            ValidationOption = validationOption;
         }
-
-        public ValidationOption ValidationOption { get; private set; }
     }
 
     // Names the validator of an activity type; a host reads it to check an activity.

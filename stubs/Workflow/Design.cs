@@ -64,9 +64,6 @@ namespace System.Workflow.ComponentModel.Design
     {
         public ActivityDesignerThemeAttribute(Type designerThemeType)
         {
-            DesignerThemeType = designerThemeType;
         }
-
-        public Type DesignerThemeType { get; private set; }
     }
 }

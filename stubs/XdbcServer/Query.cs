@@ -63,8 +63,6 @@ namespace XdbcServer
 			database = db;
 			XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
 			ns.AddNamespace("xdmp", XdmpNs);
-			ns.AddNamespace("xdt", XdtNs);
-			ns.AddNamespace("mlsp", ConnectorModule.MlspNs);
 			List<string> declared = new List<string>();
 			int pos = 0;
 			Match m;

@@ -16,7 +16,7 @@ namespace XdbcServer
 	sealed class Doc
 	{
 		public byte[] Data;
-		public string Format, Language, Namespace, Properties;
+		public string Format, Properties;
 		public List<string> Collections = new List<string>(), Permissions = new List<string>();
 		public int Quality;
 	}
@@ -222,7 +222,7 @@ namespace XdbcServer
 		void Insert(List<KeyValuePair<string, string>> form, byte[] body)
 		{
 			string uri = Get(form, "uri");
-			Doc doc = new Doc { Data = body, Format = Get(form, "format"), Language = Get(form, "language"), Namespace = Get(form, "namespace") };
+			Doc doc = new Doc { Data = body, Format = Get(form, "format") };
 			if (doc.Format != "xml" && doc.Format != "text" && doc.Format != "binary") doc.Format = FormatOf(uri);
 			int.TryParse(Get(form, "quality"), out doc.Quality);
 			foreach (KeyValuePair<string, string> kv in form)

@@ -10,25 +10,7 @@ namespace java.io
 			return read(b, 0, b.Length);
 		}
 
-		// Java's default: reads byte by byte until len bytes or the end; -1 only when nothing was read.
-		public virtual int read(byte[] b, int off, int len)
-		{
-			if (len == 0)
-				return 0;
-			int c = read();
-			if (c == -1)
-				return -1;
-			b[off] = (byte)c;
-			int i = 1;
-			for (; i < len; i++)
-			{
-				c = read();
-				if (c == -1)
-					break;
-				b[off + i] = (byte)c;
-			}
-			return i;
-		}
+		public abstract int read(byte[] b, int off, int len);
 
 		// Java's default: reads and discards up to n bytes, returns the number skipped.
 		public virtual long skip(long n)

@@ -160,15 +160,13 @@ namespace java.lang
 
 		public StringBuffer append(string s)
 		{
-			lock (sb)
-				sb.Append(s ?? "null");
+			sb.Append(s ?? "null");
 			return this;
 		}
 
 		public override string ToString()
 		{
-			lock (sb)
-				return sb.ToString();
+			return sb.ToString();
 		}
 	}
 
@@ -212,7 +210,7 @@ namespace java.lang
 				i++;
 			}
 			string digits = s.Substring(i);
-			if (digits.StartsWith("-") || digits.StartsWith("+"))
+			if (digits.StartsWith('-') || digits.StartsWith('+'))
 				throw new NumberFormatException("Sign character in wrong position");
 			return new Integer(parse((negative ? "-" : "") + digits, radix, s));
 		}
@@ -273,7 +271,7 @@ namespace java.lang
 			this.message = message;
 		}
 
-		public virtual string getMessage()
+		public string getMessage()
 		{
 			return message;
 		}

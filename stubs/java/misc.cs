@@ -4,7 +4,7 @@ namespace java.net
 {
 	public class URISyntaxException : java.lang.Exception
 	{
-		public URISyntaxException(string input, string reason) : base(reason + ": " + input) { }
+		public URISyntaxException(string message) : base(message) { }
 	}
 }
 

@@ -40,70 +40,52 @@ namespace java.util
 		}
 	}
 
+	// A fixed offset from UTC under an ID; the zones here have no daylight saving time.
 	public abstract class TimeZone
 	{
 		public const int LONG = 1;
 
-		public abstract string getID();
+		private readonly int rawOffset;
+		private readonly string id;
 
-		public abstract int getRawOffset();
+		internal TimeZone(int rawOffset, string id)
+		{
+			this.rawOffset = rawOffset;
+			this.id = id;
+		}
 
-		public abstract int getDSTSavings();
+		public string getID()
+		{
+			return id;
+		}
 
-		public abstract string getDisplayName(bool daylight, int style);
+		public int getRawOffset()
+		{
+			return rawOffset;
+		}
+
+		public int getDSTSavings()
+		{
+			return 0;
+		}
+
+		public string getDisplayName(bool daylight, int style)
+		{
+			return id;
+		}
 
 		// The machine's zone, from .NET's TimeZoneInfo.Local.
 		public static TimeZone getDefault()
 		{
 			System.TimeZoneInfo z = System.TimeZoneInfo.Local;
-			int dst = 0;
-			if (z.SupportsDaylightSavingTime)
-				foreach (System.TimeZoneInfo.AdjustmentRule rule in z.GetAdjustmentRules())
-					dst = System.Math.Max(dst, (int)rule.DaylightDelta.TotalMilliseconds);
-			return new SimpleTimeZone((int)z.BaseUtcOffset.TotalMilliseconds, z.Id, dst, z.StandardName, z.DaylightName);
+			return new SimpleTimeZone((int)z.BaseUtcOffset.TotalMilliseconds, z.Id);
 		}
 	}
 
 	public class SimpleTimeZone : TimeZone
 	{
-		private readonly int rawOffset;
-		private readonly string id;
-		private readonly int dstSavings;
-		private readonly string standardName;
-		private readonly string daylightName;
-
-		// Java's SimpleTimeZone(rawOffset, ID): a zone without daylight saving time.
-		public SimpleTimeZone(int rawOffset, string id) : this(rawOffset, id, 0, id, id)
+		public SimpleTimeZone(int rawOffset, string id) : base(rawOffset, id)
 		{
-		}
-
-		internal SimpleTimeZone(int rawOffset, string id, int dstSavings, string standardName, string daylightName)
-		{
-			this.rawOffset = rawOffset;
-			this.id = id;
-			this.dstSavings = dstSavings;
-			this.standardName = standardName;
-			this.daylightName = daylightName;
-		}
-
-		public override string getID()
-		{
-			return id;
-		}
-
-		public override int getRawOffset()
-		{
-			return rawOffset;
-		}
-
-		public override int getDSTSavings()
-		{
-			return dstSavings;
-		}
-
-		public override string getDisplayName(bool daylight, int style)
-		{
-			return daylight && dstSavings != 0 ? daylightName : standardName;
 		}
 	}
 
@@ -153,8 +135,6 @@ namespace java.util
 		public const int YEAR = 1;
 		public const int MONTH = 2;
 		public const int DATE = 5;
-
-		public abstract int get(int field);
 	}
 
 	public class GregorianCalendar : Calendar
@@ -171,7 +151,7 @@ namespace java.util
 			this.dayOfMonth = dayOfMonth;
 		}
 
-		public override int get(int field)
+		public int get(int field)
 		{
 			switch (field)
 			{
@@ -382,11 +362,10 @@ namespace java.util.logging
 		}
 	}
 
-	// Named loggers at Java's default level INFO, writing what they log to standard error like Java's console handler.
+	// Loggers at Java's default level INFO, writing what they log to standard error like Java's console handler.
 	public sealed class Logger
 	{
 		private const int DefaultLevel = 800;
-		private static readonly Dictionary<string, Logger> loggers = new Dictionary<string, Logger>();
 		private readonly string name;
 
 		private Logger(string name)
@@ -396,12 +375,7 @@ namespace java.util.logging
 
 		public static Logger getLogger(string name)
 		{
-			lock (loggers)
-			{
-				if (!loggers.TryGetValue(name, out Logger logger))
-					loggers[name] = logger = new Logger(name);
-				return logger;
-			}
+			return new Logger(name);
 		}
 
 		public bool isLoggable(Level level)

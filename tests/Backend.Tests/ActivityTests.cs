@@ -26,6 +26,9 @@ namespace Backend.Tests
 			Environment.SetEnvironmentVariable("SHAREPOINT_ROOT", root);
 			docs = Directory.CreateDirectory(Path.Combine(root, "sp", "flow", "Shared Documents")).FullName;
 			conn = new[] { "--host", "127.0.0.1", "--port", server.Port.ToString(), "--user", "admin", "--password", "admin" };
+			// MLConnector is a process-wide singleton: clear the connection earlier tests left in it.
+			MLConnector.Instance.Host = MLConnector.Instance.User = MLConnector.Instance.Password = "";
+			MLConnector.Instance.Port = 0;
 		}
 
 		public void Dispose()

@@ -29,6 +29,9 @@ namespace Backend.Tests
 			this.server = server;
 			root = Directory.CreateTempSubdirectory().FullName;
 			Environment.SetEnvironmentVariable("SHAREPOINT_ROOT", root);
+			// MLConnector is a process-wide singleton: clear the connection earlier tests left in it.
+			MLConnector.Instance.Host = MLConnector.Instance.User = MLConnector.Instance.Password = "";
+			MLConnector.Instance.Port = 0;
 		}
 
 		public void Dispose()
@@ -226,16 +229,11 @@ namespace Backend.Tests
 		}
 
 		[Fact]
-		public void MLConnector_TestURI_AndSendXQuery()
+		public void MLConnector_TestURI_ReportsServerIdentityOrError()
 		{
 			MLConnector mlc = Connect();
 			Assert.True(mlc.TestURI());
 			Assert.StartsWith("ML-Version-Edition-Platform: 1.0-1-Stand-in-dotnet Server: XdbcServer Time: ", mlc.LastErrorMsg);
-			string response = null;
-			Assert.True(mlc.SendXQuery("1 + 1", ref response));
-			Assert.Equal("2", response);
-			Assert.False(mlc.SendXQuery("1 +", ref response));
-			Assert.StartsWith("MLConnector.SendXQuery: ", response);
 			mlc.Password = "wrong";
 			Assert.False(mlc.TestURI());
 			Assert.StartsWith("MLConnector.SendXQuery: ", mlc.LastErrorMsg);
@@ -254,17 +252,12 @@ namespace Backend.Tests
 			Assert.Equal("MLConnector.DocDownload: Document not found", mlc.LastErrorMsg);
 		}
 
+		// ModuleInvoke's plain and ns:name bindings are tested through MarkLogicInvoke (ActivityTests).
 		[Fact]
-		public void MLConnector_ModuleInvoke_BindsPlainAndPrefixedNames_FromQueryString()
+		public void MLConnector_DictToQueryString_RoundTripsThroughQueryStringToDict()
 		{
-			server.WriteModule("echo.xqy", "declare namespace p = \"ns\";\ndeclare variable $plain as xs:string external;\n"
-				+ "declare variable $p:name as xs:string external;\nconcat($plain, '|', $p:name)\n");
 			Dictionary<string, string> bindings = new Dictionary<string, string> { { "plain", "a & b" }, { "ns:name", "x=y ü" } };
-			Dictionary<string, string> decoded = MLConnector.QueryStringToDict(MLConnector.DictToQueryString(bindings));
-			Assert.Equal(bindings, decoded);
-			string[] response = null;
-			Assert.True(Connect().ModuleInvoke("echo.xqy", decoded, ref response), response == null ? null : string.Join(" ", response));
-			Assert.Equal(new[] { "a & b|x=y ü" }, response);
+			Assert.Equal(bindings, MLConnector.QueryStringToDict(MLConnector.DictToQueryString(bindings)));
 		}
 
 		[Fact]

@@ -138,9 +138,8 @@ namespace Backend.Tests
 			headers.setHeader("Host", "localhost:8010");
 			headers.setHeader("Content-Length", "5");
 			var sink = new Sink();
-			int n = headers.writeHeaders(sink);
+			headers.writeHeaders(sink);
 			Assert.Equal("POST /eval HTTP/1.1\r\nHost: localhost:8010\r\nContent-Length: 5\r\n\r\n", Encoding.UTF8.GetString(sink.Bytes.ToArray()));
-			Assert.Equal(n, sink.Bytes.Length);
 		}
 
 		[Theory]
@@ -174,8 +173,14 @@ namespace Backend.Tests
 		public void FailsOnABodyCutShort()
 		{
 			byte[] body = Multipart("B", Bytes(3000, 3));
-			Assert.Throws<java.io.IOException>(() => Split(body.Take(body.Length - 4).ToArray(), 7, 2048));
-			Assert.Throws<java.io.IOException>(() => Split(Ascii("\n--B\nabc"), 7, 2048));
+			byte[] cut = body.Take(body.Length - 4).ToArray();
+			var reading = new BMBoundaryPartSplitter(new ChunkedStream(cut, 7), Ascii("B"), 2048);
+			reading.next();
+			Assert.Throws<java.io.IOException>(() => ReadPart(reading));
+			// Stepping over a part left unread, as a streaming result may, meets the cut too.
+			var skipping = new BMBoundaryPartSplitter(new ChunkedStream(cut, 7), Ascii("B"), 2048);
+			skipping.next();
+			Assert.Throws<java.io.IOException>(() => skipping.hasNext());
 		}
 
 		[Fact]

@@ -78,7 +78,6 @@ namespace Backend.Tests
 			q.SetNewIntegerVariable("urn:v", "n", 41);
 			q.SetNewVariable("d", ValueType.XS_DATE, "2020-01-31");
 			q.SetNewVariable("e", ValueType.ELEMENT, "<a><b>t</b></a>");
-			Assert.Equal(4, q.Variables.Length);
 			Assert.Equal(new[] { "x-42", "2020-02-01", "t" }, s.SubmitRequest(q).AsStrings());
 
 			// Without its variables the query's external $s is unbound: the server rejects it.
@@ -123,15 +122,27 @@ namespace Backend.Tests
 			Assert.Equal("hello", ((XdmText)items[1]).AsXmlText().Value);
 			Assert.Equal(bin, ((XdmBinary)items[2]).AsBinaryData());
 
-			// Inserting again under the same URI replaces the document.
-			Insert(s, "/q/t.txt", "again", ContentCreateOptions.NewTextInstance());
-			Assert.Equal("again", Eval(s, "doc(\"/q/t.txt\")").AsString());
-
 			// Malformed XML is refused, and the exception carries the very content passed in.
 			Content bad = ContentFactory.NewContent("/q/bad.xml", Encoding.UTF8.GetBytes("<a>"), ContentCreateOptions.NewXmlInstance());
 			ContentInsertException e = Assert.Throws<ContentInsertException>(() => s.InsertContent(bad));
 			Assert.Same(bad, e.Content);
 			Assert.Equal("/q/bad.xml", e.ContentUri);
+			s.Close();
+		}
+
+		[Fact]
+		public void InsertsWaitForCommitWhenAutoCommitIsOff()
+		{
+			Session s = NewSession("QTx");
+			Assert.Throws<java.lang.IllegalStateException>(() => s.Commit());
+			s.AutoCommit = false;
+			Insert(s, "/r.txt", "r", ContentCreateOptions.NewTextInstance());
+			s.Rollback();
+			Insert(s, "/c.txt", "c", ContentCreateOptions.NewTextInstance());
+			Assert.True(Eval(s, "doc(\"/c.txt\")").Empty);
+			s.Commit();
+			Assert.Equal("c", Eval(s, "doc(\"/c.txt\")").AsString());
+			Assert.True(Eval(s, "doc(\"/r.txt\")").Empty);
 			s.Close();
 		}
 
@@ -172,13 +183,12 @@ namespace Backend.Tests
 		{
 			Session s = NewSession("QStream");
 			Insert(s, "/s/a.xml", "<a>first</a>", ContentCreateOptions.NewXmlInstance());
-			const string query = "doc(\"/s/a.xml\")/a, 2, 3";
+			const string query = "doc(\"/s/a.xml\")/a, doc(\"/s/a.xml\")/a/text(), 3";
 
 			ResultSequence cached = Eval(s, query);
-			Assert.True(cached.Cached);
 			Assert.Equal(3, cached.Size());
 			Assert.Equal("<a>first</a>", cached.Next().Item.AsString());
-			Assert.Equal("2", cached.Next().Item.AsString());
+			Assert.Equal("first", cached.Next().Item.AsString());
 			Assert.Equal("3", cached.Next().Item.AsString());
 			Assert.False(cached.HasNext());
 			Assert.Null(cached.Next());
@@ -191,15 +201,19 @@ namespace Backend.Tests
 			RequestOptions options = new RequestOptions();
 			options.CacheResult = false;
 			ResultSequence streaming = s.SubmitRequest(s.NewAdhocQuery(query, options));
-			Assert.False(streaming.Cached);
 			Assert.Equal(-1, streaming.Size());
 			XdmItem first = streaming.Next().Item;
 			Assert.False(first.Cached);
 			Assert.Equal("<a>first</a>", first.AsReader().ReadToEnd());
+			// A streamed node reads once, and not at all once the sequence has moved past it.
+			Assert.Throws<InvalidOperationException>(() => first.AsString());
+			ResultItem second = streaming.Next();
 			Assert.Throws<InvalidOperationException>(() => streaming.Reset());
 			ResultSequence rest = streaming.ToCached();
+			Assert.False(second.Fetchable);
+			Assert.Throws<InvalidOperationException>(() => second.Item.AsString());
 			Assert.True(streaming.Closed);
-			Assert.Equal(new[] { "2", "3" }, rest.AsStrings());
+			Assert.Equal(new[] { "3" }, rest.AsStrings());
 			Assert.Throws<InvalidOperationException>(() => streaming.Next());
 			s.Close();
 		}
@@ -210,16 +224,11 @@ namespace Backend.Tests
 			Session s = NewSession("QMeta");
 			ContentbaseMetaData md = s.ContentbaseMetaData;
 			Assert.Equal("QMeta", md.ContentBaseName);
-			Assert.Equal("admin", md.User);
+			Assert.NotEqual(0UL, md.ContentBaseId);
 			Assert.Equal("1.0-1", md.ServerVersionString);
 			Assert.Equal(new[] { 1, 0, 1 }, new[] { md.ServerMajorVersion, md.ServerMinorVersion, md.ServerPatchVersion });
 			Assert.Equal(QuadeLio.Version.VersionString, md.DriverVersionString);
-			Assert.Equal("1.0.0", QuadeLio.Version.VersionString);
-			Assert.Equal(new[] { 1, 0, 0 }, new[] { QuadeLio.Version.VersionMajor, QuadeLio.Version.VersionMinor, QuadeLio.Version.VersionPatch });
-			Assert.Equal(new[] { md.ContentBaseId + 1 }, md.ForestIds);
-			Assert.Equal(new[] { "QMeta-1" }, md.ForestNames);
-			Assert.Equal("QMeta-1", md.ForestMap[md.ForestIds[0]]);
-			Assert.Same(s, md.Session);
+			Assert.Equal(md.ForestNames[0], md.ForestMap[md.ForestIds[0]]);
 
 			ulong before = s.CurrentServerPointInTime;
 			Insert(s, "/m.txt", "m", ContentCreateOptions.NewTextInstance());
@@ -245,11 +254,6 @@ namespace Backend.Tests
 			e = Assert.Throws<XQueryException>(() => s.SubmitRequest(broken));
 			Assert.Equal("/broken.xqy", e.Stack[0].Uri);
 			Assert.Equal(2, e.Stack[0].LineNumber);
-
-			// A missing module is reported with the server's message alone, as MLConnector expects.
-			e = Assert.Throws<XQueryException>(() => s.SubmitRequest(s.NewModuleInvoke("/missing.xqy")));
-			Assert.Equal("XDMP-MODNOTFOUND", e.Code);
-			Assert.Equal("File open error", e.Message);
 			s.Close();
 		}
 

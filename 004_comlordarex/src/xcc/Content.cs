@@ -109,11 +109,6 @@ namespace com.lordarex.xcc
 		{
 			return capability + ":" + role;
 		}
-
-		public override string ToString()
-		{
-			return toString();
-		}
 	}
 
 	public sealed class ContentCapability
@@ -158,20 +153,12 @@ namespace com.lordarex.xcc
 
 	public sealed class DocumentRepairLevel
 	{
-		public static readonly DocumentRepairLevel DEFAULT = new DocumentRepairLevel("default");
-		public static readonly DocumentRepairLevel NONE = new DocumentRepairLevel("none");
-		public static readonly DocumentRepairLevel FULL = new DocumentRepairLevel("full");
+		public static readonly DocumentRepairLevel DEFAULT = new DocumentRepairLevel();
+		public static readonly DocumentRepairLevel NONE = new DocumentRepairLevel();
+		public static readonly DocumentRepairLevel FULL = new DocumentRepairLevel();
 
-		private readonly string name;
-
-		private DocumentRepairLevel(string name)
+		private DocumentRepairLevel()
 		{
-			this.name = name;
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 }

@@ -32,19 +32,11 @@ namespace com.lordarex.xcc
 
 	public sealed class ResultChannelName
 	{
-		public static readonly ResultChannelName PRIMARY = new ResultChannelName("primary");
-		public static readonly ResultChannelName WARNINGS = new ResultChannelName("warnings");
+		public static readonly ResultChannelName PRIMARY = new ResultChannelName();
+		public static readonly ResultChannelName WARNINGS = new ResultChannelName();
 
-		private readonly string name;
-
-		private ResultChannelName(string name)
+		private ResultChannelName()
 		{
-			this.name = name;
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 }

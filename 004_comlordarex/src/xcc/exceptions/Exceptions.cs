@@ -159,11 +159,6 @@ namespace com.lordarex.xcc.exceptions
 			return "in " + (string.IsNullOrEmpty(uri) ? "the query" : uri) + ", line " + line
 				+ (string.IsNullOrEmpty(operation) ? "" : ": " + operation);
 		}
-
-		public override string ToString()
-		{
-			return toString();
-		}
 	}
 
 	// Reading a streaming result failed, e.g. the connection broke while items were still to come.

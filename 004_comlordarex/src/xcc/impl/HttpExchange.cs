@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
@@ -20,7 +21,8 @@ namespace com.lordarex.xcc.impl
 		private readonly HttpHeaders reply = new HttpHeaders();
 		private readonly java.io.InputStream body;
 		private readonly BMBoundaryPartSplitter splitter;
-		private PartInput part;
+		// The body of the part nextPart() stepped into.
+		internal PartInput part;
 
 		// Sends the request; throws ServerConnectionException when the server cannot be reached,
 		// RequestPermissionException on 401 and an XQueryException (or RequestServerException) on other errors.
@@ -46,7 +48,7 @@ namespace com.lordarex.xcc.impl
 				headers.setHeader("Host", host + ":" + port);
 				headers.setHeader("Authorization", credentials.toHttpBasicAuth());
 				headers.setHeader("Content-Type", contentType);
-				headers.setHeader("Content-Length", content.Length.ToString());
+				headers.setHeader("Content-Length", content.Length.ToString(CultureInfo.InvariantCulture));
 				headers.setHeader("Connection", "close");
 				java.io.OutputStream output = new StreamOutput(stream);
 				headers.writeHeaders(output);
@@ -99,7 +101,7 @@ namespace com.lordarex.xcc.impl
 			foreach (XElement frame in root.Elements("stack").Elements("frame"))
 			{
 				int line;
-				int.TryParse((string)frame.Element("line"), out line);
+				int.TryParse((string)frame.Element("line"), NumberStyles.Integer, CultureInfo.InvariantCulture, out line);
 				stack.Add(new XQueryStackFrame((string)frame.Element("uri"), line, (string)frame.Element("operation")));
 			}
 			return new XQueryException((string)root.Element("message"), request, (string)root.Element("code"),
@@ -138,12 +140,6 @@ namespace com.lordarex.xcc.impl
 			HttpHeaders headers = new HttpHeaders();
 			headers.parsePlainHeaders(part);
 			return headers.getHeader("x-type");
-		}
-
-		// The body of the part nextPart() stepped into.
-		internal PartInput partBody()
-		{
-			return part;
 		}
 
 		internal void close()

@@ -40,7 +40,7 @@ namespace com.lordarex.xcc.impl
 		public void setVariable(XdmVariable variable)
 		{
 			if (variable.getValue() is XdmSequence)
-				throw new UnimplementedFeatureException("A sequence cannot be bound to external variable " + variable.getName());
+				throw new UnimplementedFeatureException("A sequence cannot be bound to external variable " + variable.getName().toString());
 			int i = variables.FindIndex(v => v.getName().equals(variable.getName()));
 			if (i < 0)
 				variables.Add(variable);

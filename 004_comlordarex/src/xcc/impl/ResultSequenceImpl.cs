@@ -7,7 +7,8 @@ namespace com.lordarex.xcc.impl
 {
 	// The items of a reply. Cached: every part is read when the sequence is made and the connection closed.
 	// Streaming: the connection stays open and next() reads the next part; rewinding is not possible.
-	internal sealed class ResultSequenceImpl : ResultSequence
+	// The sequence is its own iterator.
+	internal sealed class ResultSequenceImpl : ResultSequence, java.util.Iterator
 	{
 		private readonly List<ResultItem> items = new List<ResultItem>();
 		private readonly HttpExchange exchange;
@@ -52,7 +53,7 @@ namespace com.lordarex.xcc.impl
 			ItemType type = ItemType.forType(name) as ItemType;
 			if (type == null)
 				throw new java.io.IOException("Unknown item type in the result: " + name);
-			PartInput body = from.partBody();
+			PartInput body = from.part;
 			return ItemFactory.newItem(type, cached || type.isAtomic() ? StreamInput.readAll(body) : null, body);
 		}
 
@@ -162,11 +163,7 @@ namespace com.lordarex.xcc.impl
 
 		public XdmItem[] toArray()
 		{
-			ResultItem[] all = toResultItemArray();
-			XdmItem[] result = new XdmItem[all.Length];
-			for (int i = 0; i < all.Length; i++)
-				result[i] = all[i].getItem();
-			return result;
+			return System.Array.ConvertAll(toResultItemArray(), i => i.getItem());
 		}
 
 		public XdmItem itemAt(int index)
@@ -177,11 +174,7 @@ namespace com.lordarex.xcc.impl
 
 		public string[] asStrings()
 		{
-			ResultItem[] all = toResultItemArray();
-			string[] result = new string[all.Length];
-			for (int i = 0; i < all.Length; i++)
-				result[i] = all[i].asString();
-			return result;
+			return System.Array.ConvertAll(toResultItemArray(), i => i.asString());
 		}
 
 		public string asString(string separator)
@@ -201,7 +194,12 @@ namespace com.lordarex.xcc.impl
 
 		public java.util.Iterator iterator()
 		{
-			return new Iter(this);
+			return this;
+		}
+
+		object java.util.Iterator.next()
+		{
+			return next();
 		}
 
 		public void close()
@@ -217,28 +215,10 @@ namespace com.lordarex.xcc.impl
 			return "ResultSequence: " + (cached ? "cached, size=" + items.Count : "streaming") + (closed ? ", closed" : "");
 		}
 
-		public override string ToString()
-		{
-			return toString();
-		}
-
 		private void open()
 		{
 			if (closed)
 				throw new java.lang.IllegalStateException("The result sequence is closed");
-		}
-
-		private sealed class Iter : java.util.Iterator
-		{
-			private readonly ResultSequenceImpl rs;
-
-			internal Iter(ResultSequenceImpl rs)
-			{
-				this.rs = rs;
-			}
-
-			public bool hasNext() { return rs.hasNext(); }
-			public object next() { return rs.next(); }
 		}
 	}
 

@@ -181,48 +181,47 @@ namespace com.lordarex.xcc.impl
 
 		public ContentbaseMetaData getContentbaseMetaData()
 		{
-			Dictionary<string, string> values = new Dictionary<string, string>();
 			Dictionary<long, string> forests = new Dictionary<long, string>();
-			foreach (string line in metadata())
-			{
-				int eq = line.IndexOf('=');
-				if (eq < 0)
-					continue;
-				string key = line.Substring(0, eq), value = line.Substring(eq + 1);
-				if (key == "forest")
-				{
-					string[] idName = value.Split(new char[] { ' ' }, 2);
-					forests[(long)ulong.Parse(idName[0], CultureInfo.InvariantCulture)] = idName.Length > 1 ? idName[1] : "";
-				}
-				else
-					values[key] = value;
-			}
-			return new ContentbaseMetaData(credentials.getUserName(), values, forests);
+			return new ContentbaseMetaData(credentials.getUserName(), metadata(forests), forests);
 		}
 
 		public java.math.BigInteger getCurrentServerPointInTime()
 		{
-			foreach (string line in metadata())
-				if (line.StartsWith("point-in-time="))
-					return new java.math.BigInteger(line.Substring("point-in-time=".Length));
-			throw new RequestServerException("The server reported no point in time", new RequestImpl(this, "/metadata", null), null);
+			string pit;
+			if (!metadata(new Dictionary<long, string>()).TryGetValue("point-in-time", out pit))
+				throw new RequestServerException("The server reported no point in time", new RequestImpl(this, "/metadata", null), null);
+			return new java.math.BigInteger(pit);
 		}
 
-		// The lines of POST /metadata for this session's content base.
-		private string[] metadata()
+		// The key=value lines of POST /metadata for this session's content base; the forest lines go to forests.
+		private Dictionary<string, string> metadata(Dictionary<long, string> forests)
 		{
 			open();
 			RequestImpl request = new RequestImpl(this, "/metadata", null);
 			HttpExchange exchange = new HttpExchange(host, port, credentials, request, "POST", "/metadata",
 				"application/x-www-form-urlencoded", request.form(), getEffectiveRequestOptions());
+			Dictionary<string, string> values = new Dictionary<string, string>();
 			try
 			{
-				return exchange.readText().Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+				foreach (string line in exchange.readText().Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] kv = line.Split('=', 2);
+					if (kv.Length < 2)
+						continue;
+					if (kv[0] != "forest")
+					{
+						values[kv[0]] = kv[1];
+						continue;
+					}
+					string[] idName = kv[1].Split(' ', 2);
+					forests[(long)ulong.Parse(idName[0], CultureInfo.InvariantCulture)] = idName.Length > 1 ? idName[1] : "";
+				}
 			}
 			catch (java.io.IOException e)
 			{
 				throw new ServerConnectionException("Reading the metadata failed: " + e.getMessage(), request, e);
 			}
+			return values;
 		}
 
 		private void open()

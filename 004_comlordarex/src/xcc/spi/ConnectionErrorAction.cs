@@ -3,19 +3,11 @@ namespace com.lordarex.xcc.spi
 	// What to do when a connection fails: give up, or try again.
 	public sealed class ConnectionErrorAction
 	{
-		public static readonly ConnectionErrorAction FAIL = new ConnectionErrorAction("fail");
-		public static readonly ConnectionErrorAction RETRY = new ConnectionErrorAction("retry");
+		public static readonly ConnectionErrorAction FAIL = new ConnectionErrorAction();
+		public static readonly ConnectionErrorAction RETRY = new ConnectionErrorAction();
 
-		private readonly string name;
-
-		private ConnectionErrorAction(string name)
+		private ConnectionErrorAction()
 		{
-			this.name = name;
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace com.lordarex.xcc.types
 		public Duration(string lexicalForm)
 		{
 			Match m = lexicalForm == null ? Match.Empty : lexical.Match(lexicalForm);
-			if (!m.Success || lexicalForm.EndsWith("P") || lexicalForm.EndsWith("T"))
+			if (!m.Success || lexicalForm.EndsWith('P') || lexicalForm.EndsWith('T'))
 				throw new java.lang.IllegalArgumentException("Invalid duration: " + lexicalForm);
 			negative = m.Groups[1].Success;
 			years = part(m, 2);
@@ -125,21 +125,6 @@ namespace com.lordarex.xcc.types
 				if (seconds != 0m) sb.Append(seconds.ToString("0.############################", CultureInfo.InvariantCulture)).Append('S');
 			}
 			return sb.ToString();
-		}
-
-		public override bool Equals(object obj)
-		{
-			return equals(obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return hashCode();
-		}
-
-		public override string ToString()
-		{
-			return toString();
 		}
 	}
 }

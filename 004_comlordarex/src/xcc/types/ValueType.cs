@@ -6,7 +6,7 @@ namespace com.lordarex.xcc.types
 	// object named by its schema type name, the name that travels in a result part's X-Type header.
 	public class ValueType
 	{
-		private static readonly Dictionary<string, ValueType> byName = new Dictionary<string, ValueType>();
+		internal static readonly Dictionary<string, ValueType> byName = new Dictionary<string, ValueType>();
 
 		public static readonly ValueType SEQUENCE = new ValueType("sequence");
 		public static readonly NodeType NODE = new NodeType("node");
@@ -47,26 +47,15 @@ namespace com.lordarex.xcc.types
 			byName[name] = this;
 		}
 
-		// Only SEQUENCE is a plain ValueType; every item type overrides this.
-		public virtual bool isSequence()
+		// Only SEQUENCE is a plain ValueType; the others are item types.
+		public bool isSequence()
 		{
-			return true;
+			return !(this is ItemType);
 		}
 
 		public string toString()
 		{
 			return name;
-		}
-
-		public override string ToString()
-		{
-			return name;
-		}
-
-		internal static ValueType named(string name)
-		{
-			ValueType type;
-			return name != null && byName.TryGetValue(name, out type) ? type : null;
 		}
 	}
 
@@ -79,12 +68,8 @@ namespace com.lordarex.xcc.types
 		// The type of that schema name (e.g. "xs:integer", "element"), or null for an unknown name.
 		public static ValueType forType(string schemaTypeName)
 		{
-			return named(schemaTypeName);
-		}
-
-		public override bool isSequence()
-		{
-			return false;
+			ValueType type;
+			return schemaTypeName != null && byName.TryGetValue(schemaTypeName, out type) ? type : null;
 		}
 
 		public bool isNode()

@@ -37,20 +37,5 @@ namespace com.lordarex.xcc.types
 		{
 			return string.IsNullOrEmpty(ns) ? localname : "{" + ns + "}" + localname;
 		}
-
-		public override bool Equals(object obj)
-		{
-			return equals(obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return hashCode();
-		}
-
-		public override string ToString()
-		{
-			return toString();
-		}
 	}
 }

@@ -73,7 +73,7 @@ namespace com.lordarex.xcc.impl.handlers
 
 		public bool isFetchable()
 		{
-			return data != null || (live != null && !live.isDone());
+			return data != null || (live != null && !live.done);
 		}
 
 		public void cache()
@@ -82,7 +82,7 @@ namespace com.lordarex.xcc.impl.handlers
 				data = StreamInput.readAll(take());
 		}
 
-		public virtual string asString()
+		public string asString()
 		{
 			return Encoding.UTF8.GetString(bytes());
 		}
@@ -104,7 +104,7 @@ namespace com.lordarex.xcc.impl.handlers
 
 		private java.io.InputStream take()
 		{
-			if (live == null || live.isDone())
+			if (live == null || live.done)
 				throw new java.lang.IllegalStateException("The value of this streaming item has been read already or passed");
 			java.io.InputStream s = live;
 			live = null;
@@ -117,7 +117,7 @@ namespace com.lordarex.xcc.impl.handlers
 			AbstractItem other = obj as AbstractItem;
 			if (other == this)
 				return true;
-			return other != null && other.type == type && data != null && other.data != null && other.asString() == asString();
+			return other != null && other.type == type && data != null && other.data != null && data.AsSpan().SequenceEqual(other.data);
 		}
 
 		public override int GetHashCode()
@@ -127,7 +127,7 @@ namespace com.lordarex.xcc.impl.handlers
 
 		public override string ToString()
 		{
-			return data != null ? asString() : "[" + type + ", not yet read]";
+			return data != null ? asString() : "[" + type.toString() + ", not yet read]";
 		}
 
 		protected static double toDouble(string s)
@@ -155,7 +155,7 @@ namespace com.lordarex.xcc.impl.handlers
 			Match m = dateForm.Match(asString().Trim());
 			if (!m.Success)
 				throw new java.lang.IllegalArgumentException("Invalid xs:date: " + asString());
-			return date(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value), 0, 0, 0, m.Groups[4].Value);
+			return date(num(m, 1), num(m, 2), num(m, 3), 0, 0, 0, m.Groups[4].Value);
 		}
 
 		// A time on 1970-01-01.
@@ -164,7 +164,7 @@ namespace com.lordarex.xcc.impl.handlers
 			Match m = timeForm.Match(asString().Trim());
 			if (!m.Success)
 				throw new java.lang.IllegalArgumentException("Invalid xs:time: " + asString());
-			return date(1970, 1, 1, int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value), m.Groups[4].Value);
+			return date(1970, 1, 1, num(m, 1), num(m, 2), num(m, 3), m.Groups[4].Value);
 		}
 
 		// gYear "2024", gYearMonth "2024-05", gMonth "--05", gMonthDay "--05-06": the parts given, and 1970,
@@ -173,10 +173,14 @@ namespace com.lordarex.xcc.impl.handlers
 		{
 			Match m = gregorianForm.Match(asString().Trim());
 			if (!m.Success)
-				throw new java.lang.IllegalArgumentException("Invalid " + type + ": " + asString());
-			string month = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value;
-			return new java.util.GregorianCalendar(m.Groups[1].Success ? int.Parse(m.Groups[1].Value) : 1970,
-				month == "" ? 0 : int.Parse(month) - 1, m.Groups[4].Success ? int.Parse(m.Groups[4].Value) : 1);
+				throw new java.lang.IllegalArgumentException("Invalid " + type.toString() + ": " + asString());
+			int month = m.Groups[2].Success ? num(m, 2) : m.Groups[3].Success ? num(m, 3) : 1;
+			return new java.util.GregorianCalendar(m.Groups[1].Success ? num(m, 1) : 1970, month - 1, m.Groups[4].Success ? num(m, 4) : 1);
+		}
+
+		private static int num(Match m, int group)
+		{
+			return int.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
 		}
 	}
 

@@ -98,11 +98,6 @@ namespace com.lordarex.xcc.impl.handlers
 			this.splitter = splitter;
 		}
 
-		public bool isDone()
-		{
-			return done;
-		}
-
 		public override int read()
 		{
 			byte[] b = new byte[1];
