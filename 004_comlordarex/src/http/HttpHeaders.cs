@@ -355,7 +355,7 @@ namespace com.lordarex.http
 		{
 			java.lang.StringBuffer result = ((userSb == null) ? new java.lang.StringBuffer(1024) : userSb);
 			string newline = "\r\n";
-			result.append(getRequestLine());
+			result.append((getRequestLine() != null) ? getRequestLine() : getResponseLine());
 			result.append(newline);
 			Iterator names = iterator();
 			while (names.hasNext())
