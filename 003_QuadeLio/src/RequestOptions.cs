@@ -168,6 +168,14 @@ namespace QuadeLio
 				{
 					options.setTimeZone((java.util.TimeZone) null);
 				}
+				else if (value == System.TimeZone.CurrentTimeZone)
+				{
+					options.setTimeZone(java.util.TimeZone.getDefault());
+				}
+				else if (value is JTimeZoneDecorator)
+				{
+					options.setTimeZone(((JTimeZoneDecorator) value).timeZone);
+				}
 				else
 				{
 					options.setTimeZone(new java.util.SimpleTimeZone(

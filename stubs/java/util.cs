@@ -69,6 +69,12 @@ namespace java.util
 			return 0;
 		}
 
+		// The offset from UTC at the given UTC milliseconds: always the raw offset here.
+		public int getOffset(long date)
+		{
+			return rawOffset;
+		}
+
 		public string getDisplayName(bool daylight, int style)
 		{
 			return id;

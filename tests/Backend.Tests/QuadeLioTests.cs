@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -151,11 +152,10 @@ namespace Backend.Tests
 		{
 			Session s = NewSession("");
 			XdmItem[] items = Eval(s, "12345678901, 1.5, xs:double(\"2.5e0\"), true(), xs:date(\"2020-01-02\"), "
-				+ "xs:dayTimeDuration(\"P1DT2H\"), xs:hexBinary(\"CAFE\")").ToArray();
+				+ "xs:dayTimeDuration(\"P1DT2H\"), xs:hexBinary(\"CAFE\"), xs:float(\"1.0E-7\")").ToArray();
 			XSInteger i = (XSInteger)items[0];
 			Assert.Equal(12345678901L, i.AsLong());
 			Assert.Equal(12345678901m, i.AsDecimal());
-			Assert.Equal(1.5m, ((XSDecimal)items[1]).AsDecimal());
 			Assert.Equal(2.5, ((XSDouble)items[2]).AsDouble());
 			Assert.True(((XSBoolean)items[3]).AsBoolean());
 			Assert.Equal(new DateTime(2020, 1, 2), ((XSDate)items[4]).AsDate());
@@ -166,6 +166,20 @@ namespace Backend.Tests
 			Assert.NotEqual(new Duration("P1DT3H"), d);
 			Assert.Equal(new byte[] { 0xCA, 0xFE }, ((XSHexBinary)items[6]).AsBinaryData());
 			Assert.Same(ValueType.XS_INTEGER, items[0].ItemType);
+
+			// Lexical forms read and write the same under a culture with a decimal comma.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(1.5m, ((XSDecimal)items[1]).AsDecimal());
+				Assert.Equal(0.0000001m, ((XSFloat)items[7]).AsDecimal());
+				Assert.Equal(1.5m, new Duration(false, 0, 0, 0, 0, 0, 1.5m).Seconds);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 
 			// Text and bytes of any item: AsReader, WriteTo a writer and WriteTo a stream.
 			Assert.Equal("12345678901", items[0].AsReader().ReadToEnd());
@@ -204,7 +218,10 @@ namespace Backend.Tests
 			Assert.Equal(-1, streaming.Size());
 			XdmItem first = streaming.Next().Item;
 			Assert.False(first.Cached);
-			Assert.Equal("<a>first</a>", first.AsReader().ReadToEnd());
+			TextReader reader = first.AsReader();
+			Assert.Equal('<', reader.Peek());
+			Assert.Equal("<a>first</a>", reader.ReadLine());
+			Assert.Equal("", reader.ReadToEnd());
 			// A streamed node reads once, and not at all once the sequence has moved past it.
 			Assert.Throws<InvalidOperationException>(() => first.AsString());
 			ResultItem second = streaming.Next();
@@ -216,6 +233,15 @@ namespace Backend.Tests
 			Assert.Equal(new[] { "3" }, rest.AsStrings());
 			Assert.Throws<InvalidOperationException>(() => streaming.Next());
 			s.Close();
+		}
+
+		[Fact]
+		public void RequestOptionsKeepTheCurrentTimeZone()
+		{
+			// The current zone comes back as itself, with its daylight saving time, not as a fixed offset.
+			RequestOptions options = new RequestOptions();
+			options.TimeZone = System.TimeZone.CurrentTimeZone;
+			Assert.Same(System.TimeZone.CurrentTimeZone, options.TimeZone);
 		}
 
 		[Fact]

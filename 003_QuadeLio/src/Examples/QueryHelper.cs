@@ -22,11 +22,11 @@ namespace QuadeLio.Examples {
         }
 
         internal static long bytesPerSecond(long totalByteCount, long elapsed) {
-            return (long)(totalByteCount / (double)(elapsed / TICK_ADJUST) * MILLIS);
+            return (long)(totalByteCount / (double)(elapsed / (double)TICK_ADJUST) * MILLIS);
         }
 
         internal static String formatInteger(long n) {
-            return n.ToString("N");
+            return n.ToString("N0");
         }
 
         internal static String formatTime(long ticks) {

@@ -30,7 +30,9 @@ namespace QuadeLio.Examples {
 
         public virtual String[] ExecuteToStringArray(String query) {
             ResultSequence rs = Execute(query);
-            return rs.AsStrings();
+            String[] values = rs.AsStrings();
+            rs.Close();
+            return values;
         }
 
         public virtual String ExecuteToSingleString(String query, String separator) {

@@ -20,7 +20,7 @@ namespace QuadeLio.Exceptions
             if (x is java.lang.IllegalArgumentException)
             {
                 java.lang.IllegalArgumentException ex = (java.lang.IllegalArgumentException)x;
-                return new System.ArgumentOutOfRangeException(ex.Message);
+                return new System.ArgumentOutOfRangeException(ex.Message, ex);
             }
             if (x is java.lang.IllegalStateException)
             {

@@ -32,7 +32,7 @@ namespace QuadeLio.IO
 
 		public override void Flush()
 		{
-			throw new System.NotSupportedException("Can't flush a read-only Stream");
+			// Nothing is buffered for writing, so there is nothing to flush.
 		}
 		
 		public override long Seek(long position, System.IO.SeekOrigin origin)

@@ -203,7 +203,7 @@ namespace QuadeLio.Impl
 			}
 			catch (java.lang.IllegalArgumentException e)
 			{
-				throw new System.ArgumentOutOfRangeException(e.Message); 
+				throw new System.ArgumentOutOfRangeException(e.Message, e); 
 			}
 		}
 
@@ -273,7 +273,7 @@ namespace QuadeLio.Impl
 			}
 			catch (java.lang.IllegalArgumentException e)
 			{
-				throw new System.ArgumentOutOfRangeException(e.Message); 
+				throw new System.ArgumentOutOfRangeException(e.Message, e); 
 			}
 		}
 	

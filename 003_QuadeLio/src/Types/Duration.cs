@@ -5,6 +5,7 @@
  * ArgumentOutOfRangeException. Equality, hashing and text all come from the Java object.
  */
 using System;
+using System.Globalization;
 using java.lang;
 using java.math;
 
@@ -47,10 +48,10 @@ namespace QuadeLio.Types
         public Duration(bool negative, int years, int months, int days,
             int hours, int minutes, decimal seconds)
         {            
-            // The seconds reach BigDecimal through decimal.ToString, so 1.5m arrives as "1.5" with
+            // The seconds reach BigDecimal through decimal.ToString in the invariant culture, so 1.5m arrives as "1.5" with
             // its fraction kept.
             duration = new JDuration(negative, years, months, days, hours, minutes,
-                new BigDecimal(seconds.ToString()));
+                new BigDecimal(seconds.ToString(CultureInfo.InvariantCulture)));
         }
 
         public virtual int Years 

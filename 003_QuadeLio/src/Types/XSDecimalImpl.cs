@@ -2,6 +2,7 @@
  * Wraps a Java xs:decimal and turns it into a .NET decimal by parsing its string form.
  */
 using System;
+using System.Globalization;
 
 namespace QuadeLio.Types
 {
@@ -16,7 +17,7 @@ namespace QuadeLio.Types
 	
 		public decimal AsDecimal()
 		{
-			return Decimal.Parse(value.asString());
+			return Decimal.Parse(value.asString(), CultureInfo.InvariantCulture);
 		}
 	}
 }

@@ -1,8 +1,9 @@
 /*
  * Wraps a Java xs:float. AsFloat uses Java's primitive float, while AsDecimal parses the string
- * form with Decimal.Parse.
+ * form with Decimal.Parse, exponent allowed, in the invariant culture.
  */
 using System;
+using System.Globalization;
 
 namespace QuadeLio.Types
 {
@@ -17,7 +18,7 @@ namespace QuadeLio.Types
 
 		public decimal AsDecimal()
 		{
-			return Decimal.Parse(value.asString());
+			return Decimal.Parse(value.asString(), NumberStyles.Float, CultureInfo.InvariantCulture);
 		}
 
 		public float AsFloat()

@@ -76,13 +76,16 @@ namespace QuadeLio.Types {
         public void WriteTo(TextWriter writer) {
                         try {
                                 java.io.Reader reader = jItem.asReader();
-                                char[] chars = new char[65536];
-                                int count;
-                                while ((count = reader.read(chars)) != -1) {
-                                        writer.Write(chars, 0, count);
+                                try {
+                                        char[] chars = new char[65536];
+                                        int count;
+                                        while ((count = reader.read(chars)) != -1) {
+                                                writer.Write(chars, 0, count);
+                                        }
+                                        writer.Flush();
+                                } finally {
+                                        reader.close();
                                 }
-                                writer.Flush();
-                                reader.close();
                         } catch (java.io.IOException e) {
                                 throw new IOException(e.getMessage(), e);
                         }
@@ -91,13 +94,16 @@ namespace QuadeLio.Types {
                 public void WriteTo(Stream outputStream) {
                         try {
                                 java.io.InputStream stream = jItem.asInputStream();
-                                byte[] buffer = new byte[65536];
-                                int count;
-                                while ((count = stream.read(buffer)) != -1) {
-                                        outputStream.Write(buffer, 0, count);
+                                try {
+                                        byte[] buffer = new byte[65536];
+                                        int count;
+                                        while ((count = stream.read(buffer)) != -1) {
+                                                outputStream.Write(buffer, 0, count);
+                                        }
+                                        outputStream.Flush();
+                                } finally {
+                                        stream.close();
                                 }
-                                outputStream.Flush();
-                                stream.close();
                         } catch (java.io.IOException e) {
                                 throw new IOException(e.getMessage(), e);
                         }

@@ -8,7 +8,9 @@ namespace QuadeLio.Util
 {
     class JTimeZoneDecorator : System.TimeZone
     {
-        readonly TimeZone timeZone;
+        internal readonly TimeZone timeZone;
+        static readonly long EpochTicks = new System.DateTime(1970, 1, 1).Ticks;
+        const long Step = 15 * 60 * 1000;
 
         public JTimeZoneDecorator(TimeZone timeZone)
         {
@@ -17,12 +19,40 @@ namespace QuadeLio.Util
 
         public override TimeSpan GetUtcOffset(System.DateTime time)
         {
-            return TimeSpan.FromMilliseconds(timeZone.getRawOffset());
+            return TimeSpan.FromMilliseconds(timeZone.getOffset(UtcMillis(time)));
         }
 
+        // Java names no dates of change, so the year is walked a quarter of an hour at a time for the
+        // changes of offset; each is given as the local time before it, as .NET's own zones do.
         public override DaylightTime GetDaylightChanges(int year)
         {
-            return new DaylightTime(new System.DateTime(year, 1, 1), new System.DateTime(year, 12, 31), TimeSpan.FromMilliseconds(timeZone.getDSTSavings()));
+            System.DateTime start = System.DateTime.MinValue, end = System.DateTime.MinValue;
+            long delta = 0, to = UtcMillis(new System.DateTime(year + 1, 1, 1));
+            long t = UtcMillis(new System.DateTime(year, 1, 1));
+            for (int before = timeZone.getOffset(t); t < to; t += Step)
+            {
+                int offset = timeZone.getOffset(t + Step);
+                if (offset > before)
+                {
+                    start = Local(t + Step, before);
+                    delta = offset - before;
+                }
+                else if (offset < before)
+                    end = Local(t + Step, before);
+                before = offset;
+            }
+            return new DaylightTime(start, end, TimeSpan.FromMilliseconds(delta));
+        }
+
+        // The UTC milliseconds of a local time of this zone, reckoned with its standard offset.
+        long UtcMillis(System.DateTime local)
+        {
+            return (local.Ticks - EpochTicks) / TimeSpan.TicksPerMillisecond - timeZone.getRawOffset();
+        }
+
+        static System.DateTime Local(long utcMillis, int offset)
+        {
+            return new System.DateTime(EpochTicks + (utcMillis + offset) * TimeSpan.TicksPerMillisecond);
         }
 
         public override string StandardName
