@@ -49,7 +49,7 @@ namespace MarkLogicActivityLibrary
                 try
                 {
                     Int32 newPort = 0;
-                    Int32.TryParse(port, out newPort);
+                    newPort = Int32.Parse(port);
                     mlc.Port = newPort;
                 }
                 catch (Exception e)
@@ -74,7 +74,7 @@ namespace MarkLogicActivityLibrary
                 try
                 {
                     Int32 newPort = 0;
-                    Int32.TryParse(sp.GetPropValue("connPort"), out newPort);
+                    newPort = Int32.Parse(sp.GetPropValue("connPort"));
                     mlc.Port = newPort;
                 }
                 catch (Exception e)

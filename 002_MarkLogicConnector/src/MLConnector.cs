@@ -72,9 +72,7 @@ namespace MarkLogicConnector {
         }
         public string EscapePassword(string password) {
             string newPw = "";
-            newPw = password.Replace("^", "%5E");
-            newPw = newPw.Replace("#", "%23");
-            newPw = newPw.Replace("@", "%40");
+            newPw = Uri.EscapeDataString(password);
             return newPw;
         }
         #endregion
@@ -157,9 +155,10 @@ namespace MarkLogicConnector {
         /// <param name="response"></param>
         /// <returns>True if response, false if error</returns>
         public bool SendXQuery(string xquery, ref string response) {
+            Session ssn = null;
             try {
                 ContentSource cs = ContentSourceFactory.NewContentSource(uri);
-                Session ssn = cs.NewSession();
+                ssn = cs.NewSession();
                 Request req = ssn.NewAdhocQuery(xquery);
                 ResultSequence rs = ssn.SubmitRequest(req);
                 response = rs.AsString();
@@ -168,6 +167,9 @@ namespace MarkLogicConnector {
             }
             catch (Exception e) {
                 response = "MLConnector.SendXQuery: " + e.Message;
+                if (ssn != null) {
+                    ssn.Close();
+                }
                 return false;
             }
         }
@@ -234,7 +236,7 @@ namespace MarkLogicConnector {
                 }
             }
 
-            return true;
+            return expect == 0;
         }
 
         private ContentCreateOptions optionsFromUriFormat(string uriFormat) {
@@ -351,7 +353,9 @@ namespace MarkLogicConnector {
 
             if (parsedQueryString != null) {
                 foreach (String key in parsedQueryString.AllKeys) {
-                    uriParms.Add(HttpUtility.UrlDecode(key), HttpUtility.UrlDecode(parsedQueryString[key]));
+                    if (key != null) {
+                        uriParms.Add(key, parsedQueryString[key]);
+                    }
                 }
             }
             return uriParms;
@@ -365,9 +369,10 @@ namespace MarkLogicConnector {
         /// <param name="response"></param>
         /// <returns>True on success, false on error</returns>
         public bool ModuleInvoke(string moduleName, Dictionary<string, string> varBindings, ref string[] response) {
+            Session ssn = null;
             try {
                 ContentSource cs = ContentSourceFactory.NewContentSource(uri);
-                Session ssn = cs.NewSession();
+                ssn = cs.NewSession();
                 ModuleInvoke request = ssn.NewModuleInvoke(moduleName);
                 
                 if (varBindings != null) {
@@ -395,6 +400,9 @@ namespace MarkLogicConnector {
                 else {
                     response[1] = "MLConnector.ModuleInvoke: " + (lastErrorMsg = e.Message);
                 }
+                if (ssn != null) {
+                    ssn.Close();
+                }
                 return false;
             }
         }
@@ -408,9 +416,10 @@ namespace MarkLogicConnector {
         /// <param name="response"></param>
         /// <returns>True on success, false on error</returns>
         public bool ModuleRequest(string moduleName, Dictionary<string, string> strVarBindings, Dictionary<string, int> intVarBindings, ref string[] response) {
+            Session ssn = null;
             try {
                 ContentSource cs = ContentSourceFactory.NewContentSource(uri);
-                Session ssn = cs.NewSession();
+                ssn = cs.NewSession();
                 ModuleInvoke request = ssn.NewModuleInvoke(moduleName);
 
                 if (strVarBindings != null) {
@@ -439,6 +448,9 @@ namespace MarkLogicConnector {
                 else {
                     response[1] = "MLConnector.ModuleRequest: " + (lastErrorMsg = e.Message);
                 }
+                if (ssn != null) {
+                    ssn.Close();
+                }
                 return false;
             }
         }
@@ -452,9 +464,10 @@ namespace MarkLogicConnector {
         /// <param name="response"></param>
         /// <returns>True if response, false if error</returns>
         public bool SPCModuleRequest(int command, string path, string metadata, ref string[] response) {
+            Session ssn = null;
             try {
                 ContentSource cs = ContentSourceFactory.NewContentSource(uri);
-                Session ssn = cs.NewSession();
+                ssn = cs.NewSession();
                 ModuleInvoke request = ssn.NewModuleInvoke("request.xqy");
                 request.SetNewIntegerVariable("COMMAND", command);
                 request.SetNewStringVariable("PATH", path);
@@ -472,6 +485,9 @@ namespace MarkLogicConnector {
                 }
                 else {
                     response[1] = "MLConnector.SPCModuleRequest: " + (lastErrorMsg = e.Message);
+                }
+                if (ssn != null) {
+                    ssn.Close();
                 }
                 return false;
             }
@@ -569,7 +585,7 @@ namespace MarkLogicConnector {
                                 }
                                 break;
                             case ResponseFormatType.NameValuePairs:
-                                string[] nameValue = item.Split(nameDelimiters);
+                                string[] nameValue = item.Split(nameDelimiters, 2);
                                 if (nameValue[0] != null && nameValue[0].Length > 0) {
                                     string oldValue = null;
                                     if (!nvpList.TryGetValue(nameValue[0], out oldValue)) {

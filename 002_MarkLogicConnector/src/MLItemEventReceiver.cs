@@ -87,7 +87,7 @@ namespace MarkLogicConnector
             try {
                 string connPort = sp.GetPropValue("connPort");
                 int port = 0;
-                Int32.TryParse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo, out port);
+                port = Int32.Parse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo);
                 mlc.Port = port;
             }
             catch (System.Exception ex)
@@ -108,9 +108,10 @@ namespace MarkLogicConnector
             string here,
             bool isMoving)
         {
+            MLSP sp = null;
             try
             {
-                MLSP sp = new MLSP(webUrl);
+                sp = new MLSP(webUrl);
                 if (!sp.IsValid())
                 {
                     MLLog.Error(here + ": " + webUrl + " " + command.ToString() + " Failed: Invalid siteUrl");
@@ -120,6 +121,7 @@ namespace MarkLogicConnector
                 MLConnector mlc = MLConnector.Instance;
                 if (!InitConnector(mlc, sp, here))
                 {
+                    sp.Dispose();
                     return false;
                 }
 
@@ -187,13 +189,20 @@ namespace MarkLogicConnector
             catch (System.Exception ex)
             {
                 MLLog.Error(here + ": " + (isMoving ? beforeUrl : afterUrl) + "  Failed: " + ex.Message + " Trace: " + ex.StackTrace);
+                if (sp != null)
+                {
+                    sp.Dispose();
+                }
                 return false;
             }
         }
 
         private bool ContentRequest(MLConnector.Command command, SPItemEventProperties properties, string here, bool isMoving)
         {
-            return ContentRequestExplicit(command, properties.WebUrl, properties.BeforeUrl, properties.AfterUrl, here, isMoving);
+            lock (MLConnector.Instance)
+            {
+                return ContentRequestExplicit(command, properties.WebUrl, properties.BeforeUrl, properties.AfterUrl, here, isMoving);
+            }
         }
 
         #region "Item event receivers"
@@ -223,50 +232,53 @@ namespace MarkLogicConnector
                     return; } 
                 
                 MLConnector mlc = MLConnector.Instance;
-                if (!InitConnector(mlc, sp, here))
+                lock (mlc)
                 {
-                    sp.Dispose();
-                    return;
-                }
-
-                MLConnector.Code code;
-                string codeMsg;
-                string[] codeData;
-                Dictionary<string, string> headers;
-                // call the root to get the dictionary
-                if (mlc.MarkLogicRequest(MLConnector.Command.GET_URI_LIST, properties.WebUrl, "", out code, out codeMsg, out codeData, out headers))
-                {
-                    if (headers != null)
+                    if (!InitConnector(mlc, sp, here))
                     {
-                        Dictionary<String, Dictionary<string, string>> doc = mlc.ParseUriDictionary(headers);
-                        foreach (KeyValuePair<string, Dictionary<string, string>> kp in doc)
+                        sp.Dispose();
+                        return;
+                    }
+
+                    MLConnector.Code code;
+                    string codeMsg;
+                    string[] codeData;
+                    Dictionary<string, string> headers;
+                    // call the root to get the dictionary
+                    if (mlc.MarkLogicRequest(MLConnector.Command.GET_URI_LIST, properties.WebUrl, "", out code, out codeMsg, out codeData, out headers))
+                    {
+                        if (headers != null)
                         {
-                            Dictionary<string, string> prop = kp.Value;
-                            string type = prop["type"];
-                            string mode = prop["mode"];
-
-                            if (type != null && mode != null && type.CompareTo("folder") == 0 && mode.CompareTo("0") != 0)
+                            Dictionary<String, Dictionary<string, string>> doc = mlc.ParseUriDictionary(headers);
+                            foreach (KeyValuePair<string, Dictionary<string, string>> kp in doc)
                             {
-                                string docUrl = kp.Key.ToString().Substring(properties.WebUrl.Length + 1);
-                                MLLog.Debug(here + ": " + docUrl + " Folder refresh (mode=" + mode + ")");
+                                Dictionary<string, string> prop = kp.Value;
+                                string type = prop["type"];
+                                string mode = prop["mode"];
 
-                                List<string> documentList = sp.GetURIsFromFolder(docUrl);
-                                
-                                foreach (string document in documentList)
+                                if (type != null && mode != null && type.CompareTo("folder") == 0 && mode.CompareTo("0") != 0)
                                 {
-                                    MLLog.Debug(here + ": " + document + " Document refresh (mode=" + mode + ")");
-                                    ContentRequestExplicit(MLConnector.Command.SP_ITEM_EVENT_UPDATED, properties.WebUrl, "", document, "MLItemEventReceiver.ItemAdded", false);
+                                    string docUrl = kp.Key.ToString().Substring(properties.WebUrl.Length + 1);
+                                    MLLog.Debug(here + ": " + docUrl + " Folder refresh (mode=" + mode + ")");
+
+                                    List<string> documentList = sp.GetURIsFromFolder(docUrl);
+                                
+                                    foreach (string document in documentList)
+                                    {
+                                        MLLog.Debug(here + ": " + document + " Document refresh (mode=" + mode + ")");
+                                        ContentRequestExplicit(MLConnector.Command.SP_ITEM_EVENT_UPDATED, properties.WebUrl, "", document, "MLItemEventReceiver.ItemAdded", false);
+                                    }
                                 }
                             }
+
                         }
 
                     }
-
-                }
-                else
-                {
-                    MLLog.Error(here + ": " + properties.WebUrl + " " + MLConnector.Command.GET_METADATA.ToString() + " Failed: " + codeMsg);
+                    else
+                    {
+                        MLLog.Error(here + ": " + properties.WebUrl + " " + MLConnector.Command.GET_METADATA.ToString() + " Failed: " + codeMsg);
                         
+                    }
                 }
 
                 sp.Dispose();   
@@ -338,24 +350,27 @@ namespace MarkLogicConnector
             }
 
             MLConnector mlc = MLConnector.Instance;
-            if (!InitConnector(mlc, sp, here))
+            lock (mlc)
             {
-                sp.Dispose();
-                return;
-            }
+                if (!InitConnector(mlc, sp, here))
+                {
+                    sp.Dispose();
+                    return;
+                }
 
-            MLConnector.Code code;
-            string codeMsg;
-            string[] codeData;
-            Dictionary<string, string> headers;
-            MLConnector.Command command = MLConnector.Command.SP_ITEM_EVENT_DELETED;
-            string url = properties.WebUrl + "/" + properties.BeforeUrl;
-            string params2 = sp.GetMetadataFromUrl(properties.WebUrl, properties.BeforeUrl, "");
-            if (mlc.MarkLogicRequest(command, url, params2, out code, out codeMsg, out codeData, out headers) &&
-                (int)code < 300) {
-                MLLog.Debug(here + ": " + url + " " + command.ToString() + " " + code + " " + codeMsg);
-            } else {
-                MLLog.Error(here + ": " + url + " " + command.ToString() + " Failed: " + code + " " + codeMsg);
+                MLConnector.Code code;
+                string codeMsg;
+                string[] codeData;
+                Dictionary<string, string> headers;
+                MLConnector.Command command = MLConnector.Command.SP_ITEM_EVENT_DELETED;
+                string url = properties.WebUrl + "/" + properties.BeforeUrl;
+                string params2 = sp.GetMetadataFromUrl(properties.WebUrl, properties.BeforeUrl, "");
+                if (mlc.MarkLogicRequest(command, url, params2, out code, out codeMsg, out codeData, out headers) &&
+                    (int)code < 300) {
+                    MLLog.Debug(here + ": " + url + " " + command.ToString() + " " + code + " " + codeMsg);
+                } else {
+                    MLLog.Error(here + ": " + url + " " + command.ToString() + " Failed: " + code + " " + codeMsg);
+                }
             }
             sp.Dispose();
         }

@@ -100,8 +100,16 @@ namespace MarkLogicConnector
             site = new SPSite(siteUrl);
             if (site != null)
             {
-                web = site.OpenWeb();
-                feature = GetFeature(web);
+                try
+                {
+                    web = site.OpenWeb();
+                    feature = GetFeature(web);
+                }
+                catch (Exception)
+                {
+                    Dispose();
+                    throw;
+                }
             }
             #endregion
         }
@@ -117,10 +125,18 @@ namespace MarkLogicConnector
             site = new SPSite(siteUrl);
             if (site != null)
             {
-                web = site.OpenWeb(webUrl);
-                if (web != null)
+                try
                 {
-                    feature = GetFeature(web);
+                    web = site.OpenWeb(webUrl);
+                    if (web != null)
+                    {
+                        feature = GetFeature(web);
+                    }
+                }
+                catch (Exception)
+                {
+                    Dispose();
+                    throw;
                 }
             }
             #endregion

@@ -237,6 +237,13 @@ namespace Backend.Tests
 			mlc.Password = "wrong";
 			Assert.False(mlc.TestURI());
 			Assert.StartsWith("MLConnector.SendXQuery: ", mlc.LastErrorMsg);
+			using (XdbcServer.Server other = new XdbcServer.Server(0, "admin", "a%b:c/d?", server.ModulesDir))
+			{
+				other.Start();
+				mlc.Port = other.Port;
+				mlc.Password = "a%b:c/d?";
+				Assert.True(mlc.TestURI(), mlc.LastErrorMsg);
+			}
 		}
 
 		[Fact]
@@ -256,7 +263,7 @@ namespace Backend.Tests
 		[Fact]
 		public void MLConnector_DictToQueryString_RoundTripsThroughQueryStringToDict()
 		{
-			Dictionary<string, string> bindings = new Dictionary<string, string> { { "plain", "a & b" }, { "ns:name", "x=y ü" } };
+			Dictionary<string, string> bindings = new Dictionary<string, string> { { "plain", "a & b" }, { "ns:name", "x=y ü" }, { "sum", "1+1 is 100%" } };
 			Assert.Equal(bindings, MLConnector.QueryStringToDict(MLConnector.DictToQueryString(bindings)));
 		}
 
