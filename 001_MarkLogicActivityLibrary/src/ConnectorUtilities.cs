@@ -48,8 +48,7 @@ namespace MarkLogicActivityLibrary
                 }
                 try
                 {
-                    Int32 newPort = 0;
-                    newPort = Int32.Parse(port);
+                    Int32 newPort = Int32.Parse(port);
                     mlc.Port = newPort;
                 }
                 catch (Exception e)
@@ -73,8 +72,7 @@ namespace MarkLogicActivityLibrary
 
                 try
                 {
-                    Int32 newPort = 0;
-                    newPort = Int32.Parse(sp.GetPropValue("connPort"));
+                    Int32 newPort = Int32.Parse(sp.GetPropValue("connPort"));
                     mlc.Port = newPort;
                 }
                 catch (Exception e)

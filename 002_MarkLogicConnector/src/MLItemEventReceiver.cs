@@ -86,8 +86,7 @@ namespace MarkLogicConnector
         {
             try {
                 string connPort = sp.GetPropValue("connPort");
-                int port = 0;
-                port = Int32.Parse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo);
+                int port = Int32.Parse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo);
                 mlc.Port = port;
             }
             catch (System.Exception ex)
