@@ -71,9 +71,7 @@ namespace MarkLogicConnector {
             get { return uri; }
         }
         public string EscapePassword(string password) {
-            string newPw = "";
-            newPw = Uri.EscapeDataString(password);
-            return newPw;
+            return Uri.EscapeDataString(password);
         }
         #endregion
 
@@ -377,11 +375,11 @@ namespace MarkLogicConnector {
                 
                 if (varBindings != null) {
                     foreach (KeyValuePair<string, string> kvp in varBindings) {
-                        int hasTypeDelimiter = kvp.Key.IndexOf(':');
-                        if (hasTypeDelimiter == -1) {
+                        int namespaceDelimiter = kvp.Key.IndexOf(':');
+                        if (namespaceDelimiter == -1) {
                             request.SetNewStringVariable(kvp.Key, kvp.Value);
                         } else {
-                            request.SetNewVariable(kvp.Key.Substring(0, hasTypeDelimiter), kvp.Key.Substring(hasTypeDelimiter+1), QuadeLio.Types.ValueType.XS_STRING, kvp.Value);
+                            request.SetNewVariable(kvp.Key.Substring(0, namespaceDelimiter), kvp.Key.Substring(namespaceDelimiter+1), QuadeLio.Types.ValueType.XS_STRING, kvp.Value);
                         }
                     }
                 }

@@ -29,7 +29,7 @@ namespace MarkLogicConnector
             if (logThresholdPriority != null && logThresholdPriority.CompareTo("") != 0)
             {
                 int val;
-                Int32.TryParse(sp.GetPropValue("logThresholdPriority"), out val);
+                Int32.TryParse(logThresholdPriority, out val);
                 MLLog.PriorityThreshold = (MLLog.Priority)val;
             }
             else
@@ -52,8 +52,8 @@ namespace MarkLogicConnector
 
             string format = uriFormat;
             // MarkLogic requires the format and the actual utf-8/utf-16 encoding to agree.
-            bool isUtf8;
-            if (format.CompareTo("binary") != 0 && mlc.isUtf8(bytes, out isUtf8) == false)
+            bool isAscii;
+            if (format.CompareTo("binary") != 0 && mlc.isUtf8(bytes, out isAscii) == false)
             {
                 format = "binary";
             }
@@ -61,17 +61,15 @@ namespace MarkLogicConnector
             elapsedSecs = 0.0;
 
             /* Upload the content on MarkLogic */
-            long tickStart, tickStop;
+            long tickStart, tickElapsed;
             TimeSpan elapsedSpan;
 
-            DateTime now = DateTime.Now;
-            tickStart = now.Ticks;
+            tickStart = DateTime.Now.Ticks;
             MLLog.Debug("START UPLOAD " + uri);
             if (mlc.DocUpload(uri, bytes, format))
             {
-                DateTime now2 = DateTime.Now;
-                tickStop = now2.Ticks - tickStart;
-                elapsedSpan = new TimeSpan(tickStop);
+                tickElapsed = DateTime.Now.Ticks - tickStart;
+                elapsedSpan = new TimeSpan(tickElapsed);
                 size = bytes.Length;
                 elapsedSecs = elapsedSpan.TotalSeconds;
               
@@ -86,8 +84,7 @@ namespace MarkLogicConnector
         {
             try {
                 string connPort = sp.GetPropValue("connPort");
-                int port = Int32.Parse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo);
-                mlc.Port = port;
+                mlc.Port = Int32.Parse(connPort, NumberStyles.Integer, NumberFormatInfo.CurrentInfo);
             }
             catch (System.Exception ex)
             {
@@ -126,7 +123,7 @@ namespace MarkLogicConnector
 
                 /* Get the properties */
                 string initialUrl = webUrl + "/" + (isMoving ? beforeUrl : afterUrl);
-                string props = "<mlsp:mode>" + 2 + "</mlsp:mode>";
+                string props = "<mlsp:mode>" + (int)MLConnector.Mode.MIRROR + "</mlsp:mode>";
                 string metadata = sp.GetMetadata(afterUrl, props);
 
                 MLConnector.Code code;
@@ -248,8 +245,8 @@ namespace MarkLogicConnector
                     {
                         if (headers != null)
                         {
-                            Dictionary<String, Dictionary<string, string>> doc = mlc.ParseUriDictionary(headers);
-                            foreach (KeyValuePair<string, Dictionary<string, string>> kp in doc)
+                            Dictionary<String, Dictionary<string, string>> uriInfo = mlc.ParseUriDictionary(headers);
+                            foreach (KeyValuePair<string, Dictionary<string, string>> kp in uriInfo)
                             {
                                 Dictionary<string, string> prop = kp.Value;
                                 string type = prop["type"];
@@ -257,7 +254,7 @@ namespace MarkLogicConnector
 
                                 if (type != null && mode != null && type.CompareTo("folder") == 0 && mode.CompareTo("0") != 0)
                                 {
-                                    string docUrl = kp.Key.ToString().Substring(properties.WebUrl.Length + 1);
+                                    string docUrl = kp.Key.Substring(properties.WebUrl.Length + 1);
                                     MLLog.Debug(here + ": " + docUrl + " Folder refresh (mode=" + mode + ")");
 
                                     List<string> documentList = sp.GetURIsFromFolder(docUrl);
@@ -363,8 +360,8 @@ namespace MarkLogicConnector
                 Dictionary<string, string> headers;
                 MLConnector.Command command = MLConnector.Command.SP_ITEM_EVENT_DELETED;
                 string url = properties.WebUrl + "/" + properties.BeforeUrl;
-                string params2 = sp.GetMetadataFromUrl(properties.WebUrl, properties.BeforeUrl, "");
-                if (mlc.MarkLogicRequest(command, url, params2, out code, out codeMsg, out codeData, out headers) &&
+                string metadata = sp.GetMetadataFromUrl(properties.WebUrl, properties.BeforeUrl, "");
+                if (mlc.MarkLogicRequest(command, url, metadata, out code, out codeMsg, out codeData, out headers) &&
                     (int)code < 300) {
                     MLLog.Debug(here + ": " + url + " " + command.ToString() + " " + code + " " + codeMsg);
                 } else {

@@ -234,7 +234,7 @@ namespace MarkLogicConnector
             SPFeatureCollection features = w.Features;
             // Titles are read in this one fixed culture so the match does not depend on the
             // current thread's culture.
-            CultureInfo ci = new CultureInfo((int)0x0409);
+            CultureInfo ci = new CultureInfo(0x0409);
 
             foreach (SPFeature myFeature in features)
             {
@@ -539,7 +539,7 @@ namespace MarkLogicConnector
                 // Text form of the modification time with milliseconds and the UTC offset, for
                 // example "...T14:05:09.120+02:00"; the timeCreated and timeLastModified elements
                 // carry the DateTime.ToBinary Int64 form instead.
-                string s = f.TimeLastModified.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz");
+                string xqTimeLastModified = f.TimeLastModified.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz");
                 string md5 = "";
                 // Reads the whole file into memory to hash it; hash stays empty only if the bytes
                 // come back null.
@@ -562,7 +562,7 @@ namespace MarkLogicConnector
             + "<" + prefix + ":minorVersion>" + f.MinorVersion + "</" + prefix + ":minorVersion>"
             + "<" + prefix + ":title>" + HttpUtility.HtmlEncode(f.Title) + "</" + prefix + ":title>"
             + markLogicMetadata
-            + "<" + prefix + ":xqTimeLastModified>" + s + "</" + prefix + ":xqTimeLastModified>"
+            + "<" + prefix + ":xqTimeLastModified>" + xqTimeLastModified + "</" + prefix + ":xqTimeLastModified>"
             + "<" + prefix + ":hash>" + md5 + "</" + prefix + ":hash>";
             }
             else
@@ -597,7 +597,7 @@ namespace MarkLogicConnector
                 if (!isFolder)
                 {
                     SPFile f = web.GetFile(docUrl);
-                    string s = f.TimeLastModified.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz");
+                    string xqTimeLastModified = f.TimeLastModified.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz");
                     string md5 = "";
                     byte[] file = GetBytes(docUrl);
                     if (file != null)
@@ -616,7 +616,7 @@ namespace MarkLogicConnector
                 + "<" + prefix + ":minorVersion>" + f.MinorVersion + "</" + prefix + ":minorVersion>"
                 + "<" + prefix + ":title>" + HttpUtility.HtmlEncode(f.Title) + "</" + prefix + ":title>"
                 + markLogicMetadata
-                + "<" + prefix + ":xqTimeLastModified>" + s + "</" + prefix + ":xqTimeLastModified>"
+                + "<" + prefix + ":xqTimeLastModified>" + xqTimeLastModified + "</" + prefix + ":xqTimeLastModified>"
                 + "<" + prefix + ":hash>" + md5 + "</" + prefix + ":hash>";
                 }
                 else
