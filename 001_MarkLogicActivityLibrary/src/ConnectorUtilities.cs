@@ -48,8 +48,7 @@ namespace MarkLogicActivityLibrary
                 }
                 try
                 {
-                    Int32 newPort = Int32.Parse(port);
-                    mlc.Port = newPort;
+                    mlc.Port = Int32.Parse(port);
                 }
                 catch (Exception e)
                 {
@@ -72,8 +71,7 @@ namespace MarkLogicActivityLibrary
 
                 try
                 {
-                    Int32 newPort = Int32.Parse(sp.GetPropValue("connPort"));
-                    mlc.Port = newPort;
+                    mlc.Port = Int32.Parse(sp.GetPropValue("connPort"));
                 }
                 catch (Exception e)
                 {
@@ -115,10 +113,10 @@ namespace MarkLogicActivityLibrary
 
             // E.g., http://localhost/path/test-1.xhtml
             string uri = webUrl + "/" + docUrl;
-            string query = 
+            string props = 
                 "<mlsp:mode>"+((int) MLConnector.Mode.COPY)+"</mlsp:mode>";
 
-            string metadata = sp.GetMetadataUnvalidated(docUrl, query, false);
+            string metadata = sp.GetMetadataUnvalidated(docUrl, props, false);
 
             if (mlc.MarkLogicRequest(MLConnector.Command.STATUS, uri, metadata, out code, 
                             out message, out list, out nvpList) &&
@@ -134,8 +132,8 @@ namespace MarkLogicActivityLibrary
                         {
                             // Create and upload new document
 
-                            int elapsedMsec;
-                            double transferRate;
+                            int size;
+                            double elapsedSecs;
 
                             // Get document
                             byte[] content = sp.GetBytesUnvalidated(docUrl);
@@ -146,15 +144,15 @@ namespace MarkLogicActivityLibrary
                             // Reset type value appropriately for utf8
                             if (typeValue.CompareTo("binary") != 0)
                             {
-                                bool isUTF8;
-                                if (!mlc.isUtf8(content, out isUTF8))
+                                bool isAscii;
+                                if (!mlc.isUtf8(content, out isAscii))
                                 {
                                     typeValue = "binary";
                                 }
                             }
 
                             // Upload
-                            if (mlc.DocUploadTimed(uri, content, typeValue, out elapsedMsec, out transferRate))
+                            if (mlc.DocUploadTimed(uri, content, typeValue, out size, out elapsedSecs))
                             {
                                 // Set defaults on mlsp library
                                 if (!mlc.MarkLogicRequest(MLConnector.Command.PUT_METADATA, uri, metadata, 
