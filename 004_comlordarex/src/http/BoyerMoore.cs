@@ -23,16 +23,16 @@ internal sealed class BoyerMoore : java.lang.Object
     this.@partial = 0;
     if (this.d == null)
       return -1;
-    int num1 = this.patLen;
-    if (num1 == 0)
+    int length = this.patLen;
+    if (length == 0)
       return 0;
-    int left = startPos + num1 - 1;
-    while (left < endPos + num1 - 1)
+    int left = startPos + length - 1;
+    while (left < endPos + length - 1)
     {
       int start = left;
       if (left >= endPos)
-        this.@partial = num1 - (left - endPos + 1);
-      int patIndex = num1 - 1;
+        this.@partial = length - (left - endPos + 1);
+      int patIndex = length - 1;
       while (patIndex >= 0 && (left >= endPos || inBytes[left] == this.pat[patIndex]))
       {
         --patIndex;
@@ -40,8 +40,8 @@ internal sealed class BoyerMoore : java.lang.Object
       }
       if (patIndex == -1)
         return this.@partial != 0 ? -1 : left + 1;
-      int skip = this.skip[(int) inBytes[left]];
-      int shift = skip <= this.d[patIndex] ? this.d[patIndex] : skip;
+      int charShift = this.skip[inBytes[left]];
+      int shift = charShift <= this.d[patIndex] ? this.d[patIndex] : charShift;
       left = start < endPos ? left + shift : start + 1;
       this.@partial = 0;
     }
@@ -124,18 +124,17 @@ internal sealed class BoyerMoore : java.lang.Object
 
   public List searchAll(byte[] bytes, int startPos, int endPos)
   {
-    ArrayList arrayList = new ArrayList();
-    int startPos1 = startPos;
+    ArrayList positions = new ArrayList();
     int pos;
-    while ((pos = this.search(bytes, startPos1, endPos)) >= 0)
+    while ((pos = this.search(bytes, startPos, endPos)) >= 0)
     {
       if (pos >= 0)
       {
-        arrayList.add((object) new Integer(pos));
-        startPos1 = pos + this.patLen;
+        positions.add(new Integer(pos));
+        startPos = pos + this.patLen;
       }
     }
-    return (List) arrayList;
+    return positions;
   }
 }
 }
