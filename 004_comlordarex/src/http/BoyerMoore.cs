@@ -63,51 +63,51 @@ internal sealed class BoyerMoore : java.lang.Object
   {
     this.pat = bytes;
     this.patLen = this.pat.Length;
-    int[] numArray = new int[this.patLen];
+    int[] failure = new int[this.patLen];
     this.d = new int[this.patLen];
     int length = this.patLen;
-    int index1 = 0;
-    while (index1 < MAXCHAR)
+    int ch = 0;
+    while (ch < MAXCHAR)
     {
-      this.skip[index1] = length;
-      ++index1;
+      this.skip[ch] = length;
+      ++ch;
     }
-    int index2 = 1;
-    while (index2 <= length)
+    int pos = 1;
+    while (pos <= length)
     {
-      this.d[index2 - 1] = (length << 1) - index2;
-      this.skip[(int) this.pat[index2 - 1]] = length - index2;
-      ++index2;
+      this.d[pos - 1] = (length << 1) - pos;
+      this.skip[this.pat[pos - 1]] = length - pos;
+      ++pos;
     }
-    int num1 = length + 1;
-    for (int index3 = length; index3 > 0; --index3)
+    int suffixLink = length + 1;
+    for (int suffixPos = length; suffixPos > 0; --suffixPos)
     {
-      numArray[index3 - 1] = num1;
-      while (num1 <= length && this.pat[index3 - 1] != this.pat[num1 - 1])
+      failure[suffixPos - 1] = suffixLink;
+      while (suffixLink <= length && this.pat[suffixPos - 1] != this.pat[suffixLink - 1])
       {
-        this.d[num1 - 1] = this.d[num1 - 1] >= length - index3 ? length - index3 : this.d[num1 - 1];
-        num1 = numArray[num1 - 1];
+        this.d[suffixLink - 1] = this.d[suffixLink - 1] >= length - suffixPos ? length - suffixPos : this.d[suffixLink - 1];
+        suffixLink = failure[suffixLink - 1];
       }
-      --num1;
+      --suffixLink;
     }
-    int num2 = num1;
-    int num3 = length + 1 - num2;
-    int num4 = 1;
-    int num5 = 0;
-    for (int index4 = 1; index4 <= num3; ++index4)
+    int period = suffixLink;
+    int prefixLength = length + 1 - period;
+    int updateFrom = 1;
+    int prefixLink = 0;
+    for (int prefixPos = 1; prefixPos <= prefixLength; ++prefixPos)
     {
-      numArray[index4 - 1] = num5;
-      while (num5 >= 1 && this.pat[index4 - 1] != this.pat[num5 - 1])
-        num5 = numArray[num5 - 1];
-      ++num5;
+      failure[prefixPos - 1] = prefixLink;
+      while (prefixLink >= 1 && this.pat[prefixPos - 1] != this.pat[prefixLink - 1])
+        prefixLink = failure[prefixLink - 1];
+      ++prefixLink;
     }
-    while (num2 < length)
+    while (period < length)
     {
-      for (int index5 = num4; index5 <= num2; ++index5)
-        this.d[index5 - 1] = this.d[index5 - 1] >= length + num2 - index5 ? length + num2 - index5 : this.d[index5 - 1];
-      num4 = num2 + 1;
-      num2 = num2 + num3 - numArray[num3 - 1];
-      num3 = numArray[num3 - 1];
+      for (int updatePos = updateFrom; updatePos <= period; ++updatePos)
+        this.d[updatePos - 1] = this.d[updatePos - 1] >= length + period - updatePos ? length + period - updatePos : this.d[updatePos - 1];
+      updateFrom = period + 1;
+      period = period + prefixLength - failure[prefixLength - 1];
+      prefixLength = failure[prefixLength - 1];
     }
   }
 
