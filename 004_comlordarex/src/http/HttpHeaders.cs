@@ -53,17 +53,17 @@ namespace com.lordarex.http
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void setRequestValues(string method, string path, string version)
 		{
-			setHeader("X-X-HTTP-REQUEST-METHOD", method);
-			setHeader("X-X-HTTP-REQUEST-PATH", path);
-			setHeader("X-X-HTTP-REQUEST-VERSION", version);
-			setHeader("X-X-HTTP-REQUEST-LINE", new java.lang.StringBuilder().append(method).append(" ").append(path).append(" ").append(version).toString());
+			setHeader(REQUEST_METHOD_KEY, method);
+			setHeader(REQUEST_PATH_KEY, path);
+			setHeader(REQUEST_VERSION_KEY, version);
+			setHeader(HTTP_REQUEST_KEY, new java.lang.StringBuilder().append(method).append(" ").append(path).append(" ").append(version).toString());
 		}
 
 		[LineNumberTable(137)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getRequestLine()
 		{
-			return getHeader("X-X-HTTP-REQUEST-LINE");
+			return getHeader(HTTP_REQUEST_KEY);
 		}
 
 		[LineNumberTable(new byte[]
@@ -113,7 +113,7 @@ namespace com.lordarex.http
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual int getResponseCode()
 		{
-			string header = getHeader("X-X-HTTP-RESPONSE-CODE");
+			string header = getHeader(RESPONSE_CODE_KEY);
 			if (header == null)
 			{
 				return -1;
@@ -125,7 +125,7 @@ namespace com.lordarex.http
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getResponseMessage()
 		{
-			return getHeader("X-X-HTTP-RESPONSE-MESSAGE");
+			return getHeader(RESPONSE_MSG_KEY);
 		}
 
 		[LineNumberTable(new byte[]
@@ -326,7 +326,7 @@ namespace com.lordarex.http
 			while (keys.hasNext())
 			{
 				string name = (string)keys.next();
-				if (java.lang.String.instancehelper_startsWith(name, "X-X-"))
+				if (java.lang.String.instancehelper_startsWith(name, PREFIX))
 				{
 					continue;
 				}
@@ -440,7 +440,7 @@ namespace com.lordarex.http
 		})]
 		public virtual void setResponseValues(string line)
 		{
-			setHeader("X-X-HTTP-RESPONSE-LINE", line);
+			setHeader(HTTP_RESPONSE_KEY, line);
 			string[] parts = java.lang.String.instancehelper_split(line, "\\s+", 3);
 			if (parts.Length < 2 || (!java.lang.String.instancehelper_startsWith(parts[0], "HTTP/1.") && !java.lang.String.instancehelper_startsWith(parts[0], "XDBC/")))
 			{
@@ -451,7 +451,7 @@ namespace com.lordarex.http
 			try
 			{
 				java.lang.Integer.parseInt(code);
-				setHeader("X-X-HTTP-RESPONSE-CODE", code);
+				setHeader(RESPONSE_CODE_KEY, code);
 			}
 			catch (NumberFormatException)
 			{
@@ -459,7 +459,7 @@ namespace com.lordarex.http
 				throw new IOException(message2);
 			}
 			string value = ((parts.Length <= 2) ? "" : parts[2]);
-			setHeader("X-X-HTTP-RESPONSE-MESSAGE", value);
+			setHeader(RESPONSE_MSG_KEY, value);
 		}
 
 		[Throws(new string[]
@@ -559,28 +559,28 @@ namespace com.lordarex.http
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getResponseLine()
 		{
-			return getHeader("X-X-HTTP-RESPONSE-LINE");
+			return getHeader(HTTP_RESPONSE_KEY);
 		}
 
 		[LineNumberTable(141)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getRequestMethod()
 		{
-			return getHeader("X-X-HTTP-REQUEST-METHOD");
+			return getHeader(REQUEST_METHOD_KEY);
 		}
 
 		[LineNumberTable(145)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getRequestPath()
 		{
-			return getHeader("X-X-HTTP-REQUEST-PATH");
+			return getHeader(REQUEST_PATH_KEY);
 		}
 
 		[LineNumberTable(149)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string getRequestVersion()
 		{
-			return getHeader("X-X-HTTP-REQUEST-VERSION");
+			return getHeader(REQUEST_VERSION_KEY);
 		}
 
 		[LineNumberTable(new byte[]
