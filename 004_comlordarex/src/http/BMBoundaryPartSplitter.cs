@@ -40,34 +40,34 @@ public class BMBoundaryPartSplitter : java.lang.Object, MultipartSplitter
 
 private void fillBuffer()// throws java.io.IOException
 {
-  int flag = this.logger.isLoggable(java.util.logging.Level.FINEST) ? 1 : 0;
+  bool logFinest = this.logger.isLoggable(java.util.logging.Level.FINEST);
   if (this.streamEOS || ((java.nio.Buffer) this.byteBuffer).remaining() > this.lowWaterMark)
   {
-    if (flag != 0)
+    if (logFinest)
       this.logger.finest(new java.lang.StringBuilder().append("no read: EOS=").append(this.streamEOS).append(", remain=").append(((java.nio.Buffer) this.byteBuffer).remaining()).append(", low-water=").append(this.lowWaterMark).toString());
     if (this.readableBytes == 0)
       this.checkForBoundary();
   }
   else
   {
-    if (flag != 0)
+    if (logFinest)
       this.logger.finest(new java.lang.StringBuilder().append("compacting buffer, remaining=").append(((java.nio.Buffer) this.byteBuffer).remaining()).toString());
     this.byteBuffer.compact();
     while (!this.streamEOS && ((java.nio.Buffer) this.byteBuffer).hasRemaining())
     {
       int position = ((java.nio.Buffer) this.byteBuffer).position();
       int num = this.httpStream.read(this.bufferBytes, position, ((java.nio.Buffer) this.byteBuffer).remaining());
-      if (flag != 0)
+      if (logFinest)
         this.logger.finest(new java.lang.StringBuilder().append("read: rc=").append(num).toString());
       if (-1 == num)
       {
-        if (flag != 0)
+        if (logFinest)
           this.logger.finest("EOS, setting streamEOS flag, break");
         this.streamEOS = true;
         break;
       }
       ((java.nio.Buffer) this.byteBuffer).position(position + num);
-      if (flag != 0)
+      if (logFinest)
         this.logger.finest(new java.lang.StringBuilder().append(" added ").append(num).append(" bytes to buffer: pos=").append(((java.nio.Buffer) this.byteBuffer).position()).append(", remaining=").append(((java.nio.Buffer) this.byteBuffer).remaining()).toString());
     }
     ((java.nio.Buffer) this.byteBuffer).flip();
@@ -158,22 +158,22 @@ private void checkForBoundary()
 {
   this.atTerminalBoundary = false;
   this.atBoundary = false;
-  int flag = this.logger.isLoggable(java.util.logging.Level.FINEST) ? 1 : 0;
+  bool logFinest = this.logger.isLoggable(java.util.logging.Level.FINEST);
   int position = ((java.nio.Buffer) this.byteBuffer).position();
   int limit = ((java.nio.Buffer) this.byteBuffer).limit();
   int boundaryPos = this.baseBoundaryMatcher.search(this.bufferBytes, position, limit);
-  if (flag != 0)
+  if (logFinest)
     this.logger.finest(new java.lang.StringBuilder().append("boundaryPos=").append(boundaryPos).toString());
   if (boundaryPos == -1)
   {
     this.readableBytes = limit - this.baseBoundaryMatcher.partialMatch() - position;
-    if (flag != 0)
+    if (logFinest)
       this.logger.finest(new java.lang.StringBuilder().append("no boundary, readableBytes=").append(this.readableBytes).toString());
   }
   else
   {
     this.readableBytes = boundaryPos - position;
-    if (flag != 0)
+    if (logFinest)
       this.logger.finest(new java.lang.StringBuilder().append("possible boundary seen at ").append(boundaryPos).append(", readableBytes=").append(this.readableBytes).toString());
     if (boundaryPos != position)
       return;
@@ -182,7 +182,7 @@ private void checkForBoundary()
     {
       this.atTerminalBoundary = true;
       this.atBoundary = true;
-      if (flag != 0)
+      if (logFinest)
         this.logger.finest(new java.lang.StringBuilder().append("terminal boundary at ").append(boundaryPos).toString());
     }
     else
@@ -191,7 +191,7 @@ private void checkForBoundary()
       if (this.interPartBoundaryMatcher.search(this.bufferBytes, boundaryPos, interPartEnd) != position)
         return;
       this.atBoundary = true;
-      if (flag != 0)
+      if (logFinest)
         this.logger.finest(new java.lang.StringBuilder().append("inter-part boundary at ").append(boundaryPos).toString());
     }
   }
@@ -228,11 +228,11 @@ public virtual void next()
 
 public virtual int read(byte[] buffer, int offsetArg, int length)
 {
-  int flag = this.logger.isLoggable(java.util.logging.Level.FINEST) ? 1 : 0;
+  bool logFinest = this.logger.isLoggable(java.util.logging.Level.FINEST);
   int remaining = length;
   int offset = offsetArg;
   int totalRead = 0;
-  if (flag != 0)
+  if (logFinest)
     this.logger.finest("enter");
   while (remaining > 0)
   {
@@ -241,7 +241,7 @@ public virtual int read(byte[] buffer, int offsetArg, int length)
     {
       if (!this.atBoundary)
         throw new java.io.IOException("Premature End-Of-Stream on read.  Server connection lost?");
-      if (flag != 0)
+      if (logFinest)
         this.logger.finest("readableBytes=0, break");
       break;
     }
@@ -250,7 +250,7 @@ public virtual int read(byte[] buffer, int offsetArg, int length)
     offset += copied;
     totalRead += copied;
   }
-  if (flag != 0)
+  if (logFinest)
     this.logger.finest(new java.lang.StringBuilder().append("exit: totalRead=").append(totalRead).toString());
   return totalRead != 0 ? totalRead : -1;
 }
