@@ -90,22 +90,22 @@ public BMBoundaryPartSplitter(java.io.InputStream inputStream, byte[] boundary, 
   this.bufferBytes = new byte[b];
   this.byteBuffer = java.nio.ByteBuffer.wrap(this.bufferBytes);
   ((java.nio.Buffer) this.byteBuffer).limit(0);
-  byte[] destination1 = new byte[boundary.Length + BOUNDARY_LEADIN.Length];
-  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, destination1, 0, BOUNDARY_LEADIN.Length);
-  java.lang.System.arraycopy(boundary, 0, destination1, BOUNDARY_LEADIN.Length, boundary.Length);
-  this.baseBoundaryMatcher = new BoyerMoore(destination1);
-  byte[] destination2 = new byte[boundary.Length + BOUNDARY_LEADIN.Length + BOUNDARY_INTERPART_LEADOUT.Length];
-  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, destination2, 0, BOUNDARY_LEADIN.Length);
-  java.lang.System.arraycopy(boundary, 0, destination2, BOUNDARY_LEADIN.Length, boundary.Length);
-  java.lang.System.arraycopy(BOUNDARY_INTERPART_LEADOUT, 0, destination2, BOUNDARY_LEADIN.Length + boundary.Length, BOUNDARY_INTERPART_LEADOUT.Length);
-  this.interPartBoundaryMatcher = new BoyerMoore(destination2);
-  this.interPartBoundaryLength = destination2.Length;
-  byte[] destination3 = new byte[boundary.Length + BOUNDARY_LEADIN.Length + BOUNDARY_TERMINAL_LEADOUT.Length];
-  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, destination3, 0, BOUNDARY_LEADIN.Length);
-  java.lang.System.arraycopy(boundary, 0, destination3, BOUNDARY_LEADIN.Length, boundary.Length);
-  java.lang.System.arraycopy(BOUNDARY_TERMINAL_LEADOUT, 0, destination3, BOUNDARY_LEADIN.Length + boundary.Length, BOUNDARY_TERMINAL_LEADOUT.Length);
-  this.terminalBoundaryMatcher = new BoyerMoore(destination3);
-  this.terminalBoundaryLength = destination3.Length;
+  byte[] baseBoundary = new byte[boundary.Length + BOUNDARY_LEADIN.Length];
+  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, baseBoundary, 0, BOUNDARY_LEADIN.Length);
+  java.lang.System.arraycopy(boundary, 0, baseBoundary, BOUNDARY_LEADIN.Length, boundary.Length);
+  this.baseBoundaryMatcher = new BoyerMoore(baseBoundary);
+  byte[] interPartBoundary = new byte[boundary.Length + BOUNDARY_LEADIN.Length + BOUNDARY_INTERPART_LEADOUT.Length];
+  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, interPartBoundary, 0, BOUNDARY_LEADIN.Length);
+  java.lang.System.arraycopy(boundary, 0, interPartBoundary, BOUNDARY_LEADIN.Length, boundary.Length);
+  java.lang.System.arraycopy(BOUNDARY_INTERPART_LEADOUT, 0, interPartBoundary, BOUNDARY_LEADIN.Length + boundary.Length, BOUNDARY_INTERPART_LEADOUT.Length);
+  this.interPartBoundaryMatcher = new BoyerMoore(interPartBoundary);
+  this.interPartBoundaryLength = interPartBoundary.Length;
+  byte[] terminalBoundary = new byte[boundary.Length + BOUNDARY_LEADIN.Length + BOUNDARY_TERMINAL_LEADOUT.Length];
+  java.lang.System.arraycopy(BOUNDARY_LEADIN, 0, terminalBoundary, 0, BOUNDARY_LEADIN.Length);
+  java.lang.System.arraycopy(boundary, 0, terminalBoundary, BOUNDARY_LEADIN.Length, boundary.Length);
+  java.lang.System.arraycopy(BOUNDARY_TERMINAL_LEADOUT, 0, terminalBoundary, BOUNDARY_LEADIN.Length + boundary.Length, BOUNDARY_TERMINAL_LEADOUT.Length);
+  this.terminalBoundaryMatcher = new BoyerMoore(terminalBoundary);
+  this.terminalBoundaryLength = terminalBoundary.Length;
   this.lowWaterMark = this.terminalBoundaryLength * 2;
   if (this.logger.isLoggable(java.util.logging.Level.FINER))
     this.logger.finer(new java.lang.StringBuilder().append("Constructed: bufsize=").append(b).append(", boundary='").append(java.lang.String.newhelper(boundary)).append("'").toString());
@@ -113,7 +113,7 @@ public BMBoundaryPartSplitter(java.io.InputStream inputStream, byte[] boundary, 
 }
 
 public BMBoundaryPartSplitter(java.io.InputStream inputStream, byte[] boundary, int bufSize)
-  : this(inputStream, boundary, bufSize, (java.util.logging.Logger) null)
+  : this(inputStream, boundary, bufSize, null)
 {
 }
 
