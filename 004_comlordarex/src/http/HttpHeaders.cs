@@ -148,8 +148,7 @@ namespace com.lordarex.http
 			}
 			try
 			{
-				int length = java.lang.Integer.parseInt(headerNormalized);
-				return length;
+				return java.lang.Integer.parseInt(headerNormalized);
 			}
 			catch (NumberFormatException)
 			{
@@ -248,8 +247,7 @@ namespace com.lordarex.http
 			}
 			try
 			{
-				Integer result = Integer.decode(headerSubValue);
-				return result;
+				return Integer.decode(headerSubValue);
 			}
 			catch (NumberFormatException)
 			{
@@ -623,8 +621,7 @@ namespace com.lordarex.http
 			}
 			try
 			{
-				Integer result = Integer.decode(subValue);
-				return result;
+				return Integer.decode(subValue);
 			}
 			catch (NumberFormatException)
 			{
