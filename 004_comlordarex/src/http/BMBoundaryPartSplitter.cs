@@ -56,19 +56,19 @@ private void fillBuffer()// throws java.io.IOException
     while (!this.streamEOS && ((java.nio.Buffer) this.byteBuffer).hasRemaining())
     {
       int position = ((java.nio.Buffer) this.byteBuffer).position();
-      int num = this.httpStream.read(this.bufferBytes, position, ((java.nio.Buffer) this.byteBuffer).remaining());
+      int bytesRead = this.httpStream.read(this.bufferBytes, position, ((java.nio.Buffer) this.byteBuffer).remaining());
       if (logFinest)
-        this.logger.finest(new java.lang.StringBuilder().append("read: rc=").append(num).toString());
-      if (-1 == num)
+        this.logger.finest(new java.lang.StringBuilder().append("read: rc=").append(bytesRead).toString());
+      if (-1 == bytesRead)
       {
         if (logFinest)
           this.logger.finest("EOS, setting streamEOS flag, break");
         this.streamEOS = true;
         break;
       }
-      ((java.nio.Buffer) this.byteBuffer).position(position + num);
+      ((java.nio.Buffer) this.byteBuffer).position(position + bytesRead);
       if (logFinest)
-        this.logger.finest(new java.lang.StringBuilder().append(" added ").append(num).append(" bytes to buffer: pos=").append(((java.nio.Buffer) this.byteBuffer).position()).append(", remaining=").append(((java.nio.Buffer) this.byteBuffer).remaining()).toString());
+        this.logger.finest(new java.lang.StringBuilder().append(" added ").append(bytesRead).append(" bytes to buffer: pos=").append(((java.nio.Buffer) this.byteBuffer).position()).append(", remaining=").append(((java.nio.Buffer) this.byteBuffer).remaining()).toString());
     }
     ((java.nio.Buffer) this.byteBuffer).flip();
     this.checkForBoundary();
@@ -199,9 +199,9 @@ private void checkForBoundary()
 
 public virtual void close()
 {
-  long num = this.httpStream.skip(long.MaxValue);
-  if (num > 0L && this.logger.isLoggable(java.util.logging.Level.FINEST))
-    this.logger.finest(new java.lang.StringBuilder().append("flushed ").append(num).append(" bytes on close").toString());
+  long flushed = this.httpStream.skip(long.MaxValue);
+  if (flushed > 0L && this.logger.isLoggable(java.util.logging.Level.FINEST))
+    this.logger.finest(new java.lang.StringBuilder().append("flushed ").append(flushed).append(" bytes on close").toString());
 }
 
 public virtual bool hasNext()
