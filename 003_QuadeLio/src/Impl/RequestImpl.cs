@@ -106,9 +106,9 @@ namespace QuadeLio.Impl
 				((XdmValueImpl) val).JavaObject));
 		}
 
-		public XdmVariable SetNewVariable(string namespace_Renamed, string localname, ValueType type, object val)
+		public XdmVariable SetNewVariable(string ns, string localname, ValueType type, object val)
 		{
-			return new XdmVariableImpl(request.setNewVariable(namespace_Renamed, 
+			return new XdmVariableImpl(request.setNewVariable(ns, 
 				localname, type.JavaObject, val));
 		}
 	
@@ -117,9 +117,9 @@ namespace QuadeLio.Impl
 			return new XdmVariableImpl(request.setNewVariable(localname, type.JavaObject, val));
 		}
 	
-		public XdmVariable SetNewStringVariable(string namespace_Renamed, string localname, string val)
+		public XdmVariable SetNewStringVariable(string ns, string localname, string val)
 		{
-			return new XdmVariableImpl(request.setNewStringVariable(namespace_Renamed, 
+			return new XdmVariableImpl(request.setNewStringVariable(ns, 
 				localname, val));
 		}
 
@@ -128,9 +128,9 @@ namespace QuadeLio.Impl
 			return new XdmVariableImpl(request.setNewStringVariable( localname, val));
 		}
 	
-		public XdmVariable SetNewIntegerVariable(string namespace_Renamed, string localname, long val)
+		public XdmVariable SetNewIntegerVariable(string ns, string localname, long val)
 		{
-			return new XdmVariableImpl(request.setNewIntegerVariable(namespace_Renamed,
+			return new XdmVariableImpl(request.setNewIntegerVariable(ns,
 				localname, val));
 		}
 	
