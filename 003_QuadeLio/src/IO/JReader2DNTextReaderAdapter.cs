@@ -19,17 +19,17 @@ namespace QuadeLio.IO
             jreader.close();
         }
 
-        public override int Read(char[] charr, int i1, int i2)
+        public override int Read(char[] buffer, int index, int count)
         {
-            if (peeked != -2 && i2 > 0)
+            if (peeked != -2 && count > 0)
             {
                 int c = Read();
                 if (c == -1)
                     return 0;
-                charr[i1] = (char) c;
+                buffer[index] = (char) c;
                 return 1;
             }
-            int res = jreader.read(charr, i1, i2);
+            int res = jreader.read(buffer, index, count);
             return (res == -1) ? 0 : res;
         }
 
