@@ -237,7 +237,7 @@ namespace QuadeLio
 				if (value == null)
 				{
 					perms = null;
-					options.setPermissions((com.lordarex.xcc.ContentPermission[])null);
+					options.setPermissions(null);
 					return;
 				}
 
@@ -350,7 +350,7 @@ namespace QuadeLio
 			{
 				if (value == null)
 				{
-					options.setPlaceKeys((java.math.BigInteger[])null);
+					options.setPlaceKeys(null);
 					placeKeys = null;
 					return;
 				}

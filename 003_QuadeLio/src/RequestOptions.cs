@@ -166,7 +166,7 @@ namespace QuadeLio
 			{
 				if (value == null)
 				{
-					options.setTimeZone((java.util.TimeZone) null);
+					options.setTimeZone(null);
 				}
 				else if (value == System.TimeZone.CurrentTimeZone)
 				{

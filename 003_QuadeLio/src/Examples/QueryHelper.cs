@@ -22,7 +22,7 @@ namespace QuadeLio.Examples {
         }
 
         internal static long bytesPerSecond(long totalByteCount, long elapsed) {
-            return (long)(totalByteCount / (double)(elapsed / (double)TICK_ADJUST) * MILLIS);
+            return (long)(totalByteCount / (elapsed / (double)TICK_ADJUST) * MILLIS);
         }
 
         internal static String formatInteger(long n) {

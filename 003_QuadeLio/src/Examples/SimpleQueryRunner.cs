@@ -37,7 +37,7 @@ namespace QuadeLio.Examples {
 
         public virtual String ExecuteToSingleString(String query, String separator) {
             ResultSequence rs = Execute(query);
-            String value = ((XdmSequence)rs).AsString(separator);
+            String value = rs.AsString(separator);
             rs.Close();
             return value;
         }
