@@ -9,48 +9,39 @@ namespace QuadeLio.Exceptions
         {
             if (x is java.io.IOException)
             {
-                java.io.IOException ex = (java.io.IOException)x;
-                return new System.IO.IOException(ex.Message);
+                return new System.IO.IOException(x.Message);
             }
             if (x is java.net.URISyntaxException)
             {
-                java.net.URISyntaxException ex = (java.net.URISyntaxException)x;
-                return new UriFormatException(ex.Message);
+                return new UriFormatException(x.Message);
             }
             if (x is java.lang.IllegalArgumentException)
             {
-                java.lang.IllegalArgumentException ex = (java.lang.IllegalArgumentException)x;
-                return new System.ArgumentOutOfRangeException(ex.Message, ex);
+                return new System.ArgumentOutOfRangeException(x.Message, x);
             }
             if (x is java.lang.IllegalStateException)
             {
-                java.lang.IllegalStateException ex = (java.lang.IllegalStateException)x;
-                return new System.InvalidOperationException(ex.Message, ex);
+                return new System.InvalidOperationException(x.Message, x);
             }
             if (x is java.lang.UnsupportedOperationException)
             {
-                java.lang.UnsupportedOperationException ex = (java.lang.UnsupportedOperationException)x;
-                return new System.NotSupportedException(ex.Message, ex);
+                return new System.NotSupportedException(x.Message, x);
             }
             if (x is javax.xml.parsers.ParserConfigurationException)
             {
-                javax.xml.parsers.ParserConfigurationException ex = (javax.xml.parsers.ParserConfigurationException)x;
-                return new System.Xml.XmlException(ex.Message);
+                return new System.Xml.XmlException(x.Message);
             }
             if (x is org.xml.sax.SAXException)
             {
-                org.xml.sax.SAXException ex = (org.xml.sax.SAXException)x;
-                return new System.Xml.XmlException(ex.Message);
+                return new System.Xml.XmlException(x.Message);
             }
             if (x is java.util.NoSuchElementException)
             {
-                java.util.NoSuchElementException ex = (java.util.NoSuchElementException)x;
-                return  new System.InvalidOperationException(ex.Message);
+                return  new System.InvalidOperationException(x.Message);
             }
             if (x is java.lang.Exception)
             {
-                java.lang.Exception ex = (java.lang.Exception)x;
-                return new System.Exception(ex.Message, ex);
+                return new System.Exception(x.Message, x);
             }
             return x;
         }
