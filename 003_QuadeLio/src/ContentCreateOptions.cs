@@ -94,12 +94,10 @@ namespace QuadeLio
 
 		private static java.util.Locale convertToLocale(CultureInfo locale)
 		{
-			java.util.Locale loc;
 			string language = locale.TwoLetterISOLanguageName;
 			int dash = locale.Name.IndexOf("-");
 			string country = (dash < 0) ? "" : locale.Name.Substring(dash + 1);
-			loc = new java.util.Locale(language, country);
-			return loc;
+			return new java.util.Locale(language, country);
 		}
 
 		/// <summary> Returns whether entity resolution is to be performed on XML documents</summary>
