@@ -179,7 +179,7 @@ namespace QuadeLio
 				else
 				{
 					options.setTimeZone(new java.util.SimpleTimeZone(
-						(int) (value.GetUtcOffset(System.DateTime.Now).Ticks / 10000),
+						(int) (value.GetUtcOffset(System.DateTime.Now).Ticks / TimeSpan.TicksPerMillisecond),
 						value.StandardName
 						));
 				}
