@@ -193,7 +193,7 @@ namespace QuadeLio
 				BigInteger pit = options.getEffectivePointInTime();
 				if (pit == null)
 				{
-					return ulong.Parse("0");
+					return 0;
 				}
 				else 
 				{
