@@ -1,7 +1,5 @@
 using System;
 
-using QuadeLio.Types;
-
 namespace QuadeLio.Examples {
     public class SimpleQueryRunner {
         private readonly Session session;
