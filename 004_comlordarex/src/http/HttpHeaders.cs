@@ -395,8 +395,7 @@ namespace com.lordarex.http
 				int ch = @is.read();
 				if (ch == -1)
 				{
-					string message = new java.lang.StringBuilder().append("Premature EOF, partial header line read: '").append(stringBuilder.toString()).append("'").toString();
-					throw new IOException(message);
+					throw new IOException(new java.lang.StringBuilder().append("Premature EOF, partial header line read: '").append(stringBuilder.toString()).append("'").toString());
 				}
 				if (ch != 13)
 				{
@@ -442,8 +441,7 @@ namespace com.lordarex.http
 			string[] parts = java.lang.String.instancehelper_split(line, "\\s+", 3);
 			if (parts.Length < 2 || (!java.lang.String.instancehelper_startsWith(parts[0], "HTTP/1.") && !java.lang.String.instancehelper_startsWith(parts[0], "XDBC/")))
 			{
-				string message = new java.lang.StringBuilder().append("Malformed Response: ").append(line).toString();
-				throw new IOException(message);
+				throw new IOException(new java.lang.StringBuilder().append("Malformed Response: ").append(line).toString());
 			}
 			string code = parts[1];
 			try
@@ -453,8 +451,7 @@ namespace com.lordarex.http
 			}
 			catch (NumberFormatException)
 			{
-				string message2 = new java.lang.StringBuilder().append("Malformed Response code: ").append(code).toString();
-				throw new IOException(message2);
+				throw new IOException(new java.lang.StringBuilder().append("Malformed Response code: ").append(code).toString());
 			}
 			string value = ((parts.Length <= 2) ? "" : parts[2]);
 			setHeader(RESPONSE_MSG_KEY, value);
@@ -485,8 +482,7 @@ namespace com.lordarex.http
 				string[] parts = java.lang.String.instancehelper_split(line, "\\s*:\\s*", 2);
 				if (parts.Length != 2)
 				{
-					string message = new java.lang.StringBuilder().append("Malformed header line: ").append(line).toString();
-					throw new IOException(message);
+					throw new IOException(new java.lang.StringBuilder().append("Malformed header line: ").append(line).toString());
 				}
 				setHeaderNormalized(parts[0], parts[1]);
 			}
